@@ -1,0 +1,705 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Security.Permissions;
+using System.Text;
+using System.Threading;
+using System.Xml;
+using System.Windows.Forms;
+using Obrotro.ICAClient.Compatibility;
+using Obrotro.RedirectionManager.COM;
+using Obrotro.RedirectionManager.Manager.Common;
+using Obrotro.RedirectionManager.Properties;
+
+namespace Obrotro.RedirectionManager.Manager.Usb
+{
+    /// <summary>
+    /// The class implements the generic manager class
+    /// </summary>
+    [Guid("a8bef34f-f1b4-41a0-9a04-f4bf9f2fd1de")]
+    [ClassInterface(ClassInterfaceType.None)]
+    [ComVisible(true)]
+    public sealed class UsbManager : RedirectionManagerBase, IUsbManager /* COM */
+    {
+        #region Private Members
+        /// <summary>
+        /// new instance of UsbSettings.
+        /// </summary>
+        private readonly UsbSettings SettingsData = new UsbSettings();
+
+        /// <summary>
+        /// array of UsbDevices.
+        /// </summary>
+        private UsbDevice[] DeviceListData;
+
+        /// <summary>
+        /// Guards DeviceListData and is the monitor ListDevices waits on. ProcessData pulses it
+        /// when a USBDeviceList reply arrives, and PipeStateChange pulses it when the pipe drops.
+        /// </summary>
+        private readonly object DeviceListLock = new object();
+        /// <summary>
+        /// Holds the devices named in the last USBInsertionAction message. SetInsertList replaces
+        /// it and SendInsertList clears it to null once the answer is sent. No lock guards it.
+        /// </summary>
+        private UsbDevice[] InsertDeviceListData;
+        /// <summary>
+        /// The insertion UI registered through RegisterUSBInsertNotification. When it is null, an
+        /// insertion is answered at once with the current list.
+        /// </summary>
+        private IUsbInsertNotification uin;
+        #endregion
+
+        #region Constructors
+        /// <summary>
+        /// Construct the base have the common stuff such as event names.
+        /// </summary>
+        /// <param name="sessionUniqueId"></param>
+        /// <param name="callbacks"></param>
+        /// <param name="parent"></param>
+        /// <exception cref="Win32Exception">failure to construct named event</exception>
+        [SecurityPermission(SecurityAction.LinkDemand, UnmanagedCode = true)]
+        public UsbManager(int sessionUniqueId, InteropCallback callbacks, Win32WindowHandle parent)
+            : base(sessionUniqueId, callbacks, "CTXGUSB", parent, true)
+        {
+        }
+        #endregion // Constructors
+
+        #region Overrides
+        /// <summary>
+        /// Process the XML data based on the commands.
+        /// </summary>
+        protected override void ProcessData(byte[] data)
+        {
+            // The payload must be a single XML message. Only the first node read decides which
+            // case handles it, and an unknown name is ignored.
+            MemoryStream ms = new MemoryStream(data);
+            XmlReader xr = XmlReader.Create(ms);
+            if (xr.Read())
+            {
+                // read first element name
+                switch (xr.Name)
+                {
+                    case "USBDriverStatus":
+                        // The status text is the first node after the element. Any value other
+                        // than "Ready" marks the manager inactive.
+                        if (xr.Read())
+                        {
+                            isActive = xr.Value == "Ready";
+                            // Waiters blocked in ListDevices or RetrieveSettings are not woken
+                            // here, only in PipeStateChange.
+                            OnStatusActiveChanged();
+                        }
+                        break;
+                    case "USBInsertionAction":
+                        {
+                            // Insertion messages are dropped while the driver is not ready. The
+                            // earlier insert list is left as it was.
+                            if (isActive == false)
+                                break;
+
+                            // find session start in updated list device list
+                            if (xr.MoveToAttribute("SessionStart"))
+                            {
+                                // The parsed flag stays local and has no effect on what follows.
+                                bool sessionStart = xr.Value == "true";
+                            }
+
+                            // create a queue to store device list 
+                            // data retrieved from XML string
+                            Queue<UsbDevice> retrivedDeviceQ = new Queue<UsbDevice>();
+                            // find every "Item" element
+
+                            if (xr.ReadToFollowing("Item"))
+                            {
+                                // Each Item needs DeviceName followed by DeviceID, in that order.
+                                // An Item missing either is skipped without error.
+                                do
+                                {
+                                    var recordRdr = xr.ReadSubtree();
+                                    if (recordRdr.ReadToFollowing("DeviceName"))
+                                    {
+                                        string deviceName =
+                                            recordRdr.ReadString();
+
+                                        if (recordRdr.ReadToFollowing("DeviceID"))
+                                        {
+                                            string devicesId =
+                                                recordRdr.ReadString();
+
+                                            UsbDevice device = new UsbDevice();
+                                            device.DisplayName = deviceName;
+                                            device.DeviceId = devicesId;
+
+                                            retrivedDeviceQ.Enqueue(device);
+                                        }
+                                    }
+                                    // Reads past the rest of the Item so the next ReadToFollowing
+                                    // starts after it.
+                                    xr.ReadEndElement();
+
+                                } while (xr.ReadToFollowing("Item"));
+                            }
+
+                            // This always replaces the earlier insert list, even with an empty
+                            // array, which then shows no prompt.
+                            InsertDeviceListData =
+                                new UsbDevice[retrivedDeviceQ.Count];
+
+                            for (int i = 0; i < InsertDeviceListData.Length; i++)
+                                InsertDeviceListData[i] = retrivedDeviceQ.Dequeue();
+
+                            // Waits for the session UI and then either prompts the user or answers
+                            // the server at once. In the prompt case the UI is expected to call
+                            // SendInsertList later.
+                            if (InsertDeviceListData.Length > 0)
+                            {
+                                // To make sure it does not 
+                                // show up differently for individual user
+                                Callbacks.WaitForUIShowup(SessionId);
+
+                                if (usbInsertNotification != null)
+                                {
+                                    usbInsertNotification.ShowInsertNotification();
+                                }
+                                else
+                                {
+                                    // No UI registered to handle the insert notification.
+                                    // Send the response back immediately
+                                    SendInsertList();
+                                }
+                            }
+                        }
+                        break;
+                    case "USBDeviceList":
+                        {
+                            // Taken before parsing so that ListDevices, which holds this lock
+                            // across its request, cannot read DeviceListData until it is rebuilt.
+                            lock (DeviceListLock)
+                            {
+                                Queue<UsbDevice> q = new Queue<UsbDevice>();
+
+                                if (xr.ReadToFollowing("Item"))
+                                {
+                                    do
+                                    {
+                                        var recordRdr = xr.ReadSubtree();
+                                        // All nine child elements must appear in exactly this
+                                        // order. If any one is missing, the whole Item is dropped.
+                                        if (recordRdr.ReadToFollowing("DeviceName"))
+                                        {
+                                            string deviceName =
+                                                recordRdr.ReadString();
+
+                                            if (recordRdr.ReadToFollowing("DeviceID"))
+                                            {
+                                                string devicesId =
+                                                    recordRdr.ReadString();
+
+                                                if (recordRdr.ReadToFollowing("Connection"))
+                                                {
+                                                    string deviceConnFromServer =
+                                                        recordRdr.ReadString();
+
+                                                    if (recordRdr.ReadToFollowing("DeviceType"))
+                                                    {
+                                                        string deviceTypeFromServer =
+                                                            recordRdr.ReadString();
+
+                                                        if (recordRdr.ReadToFollowing("OptiEnabled"))
+                                                        {
+                                                            string optiEnablefromServer =
+                                                                recordRdr.ReadString();
+
+                                                            if (recordRdr.ReadToFollowing("RedirectionMode"))
+                                                            {
+                                                                string redirectionMode =
+                                                                    recordRdr.ReadString();
+
+                                                                if (recordRdr.ReadToFollowing("DenyRule"))
+                                                                {
+                                                                    string denyRule =
+                                                                        recordRdr.ReadString();
+
+                                                                    if (recordRdr.ReadToFollowing("VID"))
+                                                                    {
+                                                                        string vid =
+                                                                            recordRdr.ReadString();
+
+                                                                        if (recordRdr.ReadToFollowing("PID"))
+                                                                        {
+                                                                            string pid =
+                                                                                recordRdr.ReadString();
+
+                                                                            if (recordRdr.ReadToFollowing("Release"))
+                                                                            {
+                                                                                string release =
+                                                                                recordRdr.ReadString();
+
+                                                                                UsbDevice device = new UsbDevice();
+                                                                                device.DisplayName = deviceName;
+                                                                                device.DeviceId = devicesId;
+                                                                                // The boolean fields are true only for the exact
+                                                                                // lowercase strings "generic" and "true". Any other
+                                                                                // text becomes false.
+                                                                                device.ConnectionStatus = UsbDevice.FromString(deviceConnFromServer);
+                                                                                device.GenericDevice = deviceTypeFromServer == "generic";
+                                                                                device.OptiVCEnabled = optiEnablefromServer == "true";
+                                                                                device.GUsbMode = redirectionMode == "true";
+                                                                                device.DenyRule = denyRule == "true";
+                                                                                device.VID = vid;
+                                                                                device.PID = pid;
+                                                                                device.Release = release;
+
+                                                                                q.Enqueue(device);
+                                                                            }
+                                                                        }
+                                                                    }
+                                                                }
+                                                            }
+                                                        }
+                                                    }
+                                                }
+                                            }
+                                        }
+                                        xr.ReadEndElement();
+                                    } while (xr.ReadToFollowing("Item"));
+                                }
+
+                                // An empty reply gives an empty array, not null, so callers can
+                                // tell "no devices" apart from "inactive".
+                                DeviceListData = new UsbDevice[q.Count];
+                                for (int i = 0; i < DeviceListData.Length; i++)
+                                    DeviceListData[i] = q.Dequeue();
+
+                                // Wakes the one ListDevices caller blocked in Monitor.Wait. Pulse
+                                // only reaches a thread already waiting, so a reply with no waiter
+                                // only updates the cached array.
+                                Monitor.Pulse(DeviceListLock);
+                            }
+                        }
+                        break;
+                    case "USBRetrieveSettings":
+                        {
+                            // SettingsData itself is the monitor RetrieveSettings waits on.
+                            lock (SettingsData)
+                            {
+                                if (xr.ReadToFollowing("NewDevices"))
+                                {
+                                    // The ReadOnly flag is left unchanged when the attribute is
+                                    // absent. When present, it is compared case-insensitively with
+                                    // "true".
+                                    string ro = xr.GetAttribute("ReadOnly");
+                                    if (ro != null)
+                                    {
+                                        SettingsData.NewDevicesReadOnly =
+                                            ro.ToLower() == "true";
+                                    }
+
+                                    SettingsData.NewDevices =
+                                        UsbSettings.FromString(xr.ReadString());
+                                }
+
+                                // ExistingDevices is searched after NewDevices, so the server must
+                                // send them in that order. If reversed, NewDevices is skipped.
+                                if (xr.ReadToFollowing("ExistingDevices"))
+                                {
+                                    string ro = xr.GetAttribute("ReadOnly");
+                                    if (ro != null)
+                                    {
+                                        SettingsData.ExistingDevicesReadOnly =
+                                            ro.ToLower() == "true";
+                                    }
+
+                                    SettingsData.ExistingDevices =
+                                        UsbSettings.FromString(xr.ReadString());
+                                }
+
+                                Monitor.Pulse(SettingsData);
+                            }
+                        }
+                        break;
+
+                    case "USBDeviceAttach":
+                        // The server reports an attach or release failure by name and code. A
+                        // message without ErrorCode shows nothing.
+                        if (xr.ReadToFollowing("DeviceName"))
+                        {
+                            string deviceName = xr.ReadString();
+
+                            if (xr.ReadToFollowing("ErrorCode"))
+                            {
+                                string errorCode = xr.ReadString();
+
+                                ShowPopup(Parent,
+                                    string.Format(
+                                        CultureInfo.CurrentUICulture,
+                                        Resources.UsbAttachFailure,
+                                        deviceName, errorCode),
+                                    string.Format(
+                                        CultureInfo.CurrentUICulture,
+                                        Resources.UsbErrorCaption
+                                    ),
+                                    MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            }
+                        }
+                        break;
+                    case "USBDeviceRelease":
+                        if (xr.ReadToFollowing("DeviceName"))
+                        {
+                            string deviceName = xr.ReadString();
+
+                            if (xr.ReadToFollowing("ErrorCode"))
+                            {
+                                string errorCode = xr.ReadString();
+
+                                ShowPopup(Parent,
+                                          string.Format(
+                                              CultureInfo.CurrentUICulture,
+                                              Resources.UsbReleaseFailure,
+                                              deviceName, errorCode),
+                                          string.Format(
+                                              CultureInfo.CurrentUICulture,
+                                            Resources.UsbErrorCaption
+                                          ),
+                                          MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            }
+                        }
+                        break;
+                }
+            }
+            // Closing the stream is skipped if parsing throws, and the reader is never disposed.
+            ms.Close();
+        }
+        #endregion // Overrides
+
+        #region Public methods
+        /// <summary>
+        /// Store the settings. 
+        /// </summary>
+        /// <returns>True if the message was sent, otherwise false.</returns>
+        public bool StoreSettings(IUsbSettings settings)
+        {
+            // Throws InvalidCastException for any IUsbSettings that is not this library's
+            // UsbSettings.
+            UsbSettings usbSettings = (UsbSettings)settings;
+
+            if (isActive)
+            {
+                // Only sections that are not read-only are sent. When both are read-only nothing
+                // is sent, yet the method still returns true while active.
+                if ((!usbSettings.ExistingDevicesReadOnly) ||
+                    (!usbSettings.NewDevicesReadOnly))
+                {
+                    StringBuilder sb = new StringBuilder("<USBStoreSettings>");
+                    if (!usbSettings.NewDevicesReadOnly)
+                    {
+                        sb.Append("<NewDevices>");
+                        sb.Append(UsbSettings.ToString(usbSettings.NewDevices));
+                        sb.Append("</NewDevices>");
+                    }
+                    if (!usbSettings.ExistingDevicesReadOnly)
+                    {
+                        sb.Append("<ExistingDevices>");
+                        sb.Append(UsbSettings.ToString(usbSettings.ExistingDevices));
+                        sb.Append("</ExistingDevices>");
+                    }
+                    sb.Append("</USBStoreSettings>");
+                    var output = Encoding.UTF8.GetBytes(sb.ToString());
+                    TransmitData(output);
+                }
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Retrieve the setting associated with this manager.
+        /// </summary>
+        /// <returns>IUsbSettings created if the data is not valid caller to free.</returns> 
+        public IUsbSettings RetrieveSettings()
+        {
+            // This is returned in place of the shared settings when the manager is or becomes
+            // inactive.
+            IUsbSettings returnVal = new UsbSettings();
+
+            if (isActive)
+            {
+                lock (SettingsData)
+                {
+                    // The request is sent while the lock is held, so the reply cannot be processed
+                    // and pulsed before Wait starts.
+                    TransmitData(Encoding.UTF8.GetBytes(
+                        "<USBRetrieveSettings></USBRetrieveSettings>"));
+
+                    // Blocks with no timeout until the settings reply or a pipe drop pulses
+                    // SettingsData. If neither comes, the caller hangs.
+                    Monitor.Wait(SettingsData);
+                    // Re-checked because a pipe drop also wakes this wait. In that case
+                    // SettingsData holds stale values.
+                    if (isActive)
+                        returnVal = SettingsData;
+                }
+            }
+            return returnVal;
+        }
+
+        /// <summary>
+        /// Return an array of the devices.
+        /// </summary>
+        /// <returns>IUsbDevice[] with the data or NULL if not active.</returns>
+        public IUsbDevice[] ListDevices()
+        {
+            UsbDevice[] returnVal = null;
+
+            if (isActive)
+            {
+                lock (DeviceListLock)
+                {
+                    // Sent under the lock so the reply's pulse cannot arrive before the wait
+                    // below.
+                    TransmitData(Encoding.UTF8.GetBytes(
+                        "<USBDeviceList></USBDeviceList>"));
+
+                    // Has no timeout. It wakes on a USBDeviceList reply or when PipeStateChange
+                    // pulses after the pipe goes down.
+                    Monitor.Wait(DeviceListLock);
+
+                    if (isActive)
+                        returnVal = DeviceListData;
+                }
+
+                if (returnVal != null)
+                {
+                    // Sorts the shared cached array in place, outside the lock. Devices are
+                    // ordered by DisplayName, then by DeviceId, using culture-sensitive CompareTo.
+                    Array.Sort(returnVal, (udd1, udd2) =>
+                       {
+                           int result = udd1.DisplayName.CompareTo(udd2.DisplayName);
+                           if (result == 0)
+                               result = udd1.DeviceId.CompareTo(udd2.DeviceId);
+                           return result;
+                       });
+                }
+            }
+            return returnVal;
+        }
+        /// <summary>
+        /// Return an array of the devices.
+        /// </summary>
+        /// <returns>IUsbDevice[] with the data or NULL if not active.</returns>
+        public IUsbDevice[] GetInsertList()
+        {
+            UsbDevice[] returnVal = null;
+
+            if (isActive)
+                returnVal = InsertDeviceListData;
+
+            return returnVal;
+        }
+
+        /// <summary>
+        /// Set the insert list so that it can send back to server
+        /// </summary>
+        /// <param name="devices"></param>
+        public void SetInsertList(IUsbDevice[] devices)
+        {
+            if (isActive)
+            {
+                int i = 0;
+                // Throws NullReferenceException if devices is null. Each element must be a
+                // UsbDevice or the cast throws.
+                InsertDeviceListData = new UsbDevice[devices.Length];
+                foreach (IUsbDevice device in devices)
+                    InsertDeviceListData[i++] = (UsbDevice)device;
+            }
+        }
+
+        /// <summary>
+        /// Attach a USB device.
+        /// </summary>
+        /// <param name="device"></param>
+        public void AttachDevice(IUsbDevice device)
+        {
+            if (isActive)
+            {
+                // The device ID is joined into the XML as is, without escaping.
+                TransmitData(Encoding.UTF8.GetBytes(
+                    "<USBDeviceAttach><DeviceID>" +
+                    ((UsbDevice)device).DeviceId + "</DeviceID>" +
+                    "</USBDeviceAttach>"));
+            }
+        }
+
+        /// <summary>
+        /// Release a USB device.
+        /// </summary>
+        /// <param name="device"></param>
+        public void ReleaseDevice(IUsbDevice device)
+        {
+            if (isActive)
+            {
+                TransmitData(Encoding.UTF8.GetBytes(
+                    "<USBDeviceRelease><DeviceID>" +
+                    ((UsbDevice)device).DeviceId + "</DeviceID>" +
+                    "</USBDeviceRelease>"));
+            }
+        }
+
+        /// <summary>
+        /// Are there any devices attached?
+        /// </summary>
+        /// <returns></returns>
+        public bool AreDevicesAttached()
+        {
+            bool anyAttached = false;
+
+            if (isActive)
+            {
+                // Makes a full round trip to the server and blocks until it replies.
+                UsbDevice[] list = (UsbDevice[])ListDevices();
+                if (list != null)
+                {
+                    foreach (UsbDevice device in list)
+                    {
+                        if (device.ConnectionStatus ==
+                            UsbDeviceConnectionStatus.ThisSession)
+                        {
+                            anyAttached = true;
+                            break;
+                        }
+                    }
+                }
+            }
+
+            return anyAttached;
+        }
+
+        /// <summary>
+        /// Set the redirected mode for device.
+        /// </summary>
+        /// <param name="device"></param>
+        /// <param name="gUsb"></param>
+        public void SetRedirectionMode(IUsbDevice device, bool gUsb)
+        {
+            if (isActive)
+            {
+                TransmitData(Encoding.UTF8.GetBytes(
+                    "<USBSetRedirectionMode><DeviceID>" +
+                    ((UsbDevice)device).DeviceId + "</DeviceID>" +
+                    "<Generic>" + (gUsb ? "true" : "false") + "</Generic>" +
+                    "</USBSetRedirectionMode>"));
+            }
+        }
+
+        /// <summary>
+        /// Sends each device's Attach choice back as attach or release entries. With no list, an
+        /// empty USBInsertionAction element is still sent.
+        /// </summary>
+        public void SendInsertList()
+        {
+            
+            StringBuilder insertList = new StringBuilder("<USBInsertionAction>");
+            if (InsertDeviceListData != null && InsertDeviceListData.Length > 0)
+            {
+                for (int i = 0; i < InsertDeviceListData.Length; i++)
+                {
+                    var device = InsertDeviceListData[i];
+                    insertList.Append(device.Attach ? "<USBDeviceAttach>" : "<USBDeviceRelease>");
+                    insertList.Append("<DeviceID>");
+                    insertList.Append(device.DeviceId);
+                    insertList.Append("</DeviceID>");
+                    insertList.Append(device.Attach ? "</USBDeviceAttach>" : "</USBDeviceRelease>");
+                    // Each entry and then the list are cleared, so a second call sends an empty
+                    // answer.
+                    InsertDeviceListData[i] = null;
+                }
+
+                InsertDeviceListData = null;
+            }
+            insertList.Append("</USBInsertionAction>");
+
+            byte[] output = Encoding.UTF8.GetBytes(insertList.ToString());
+            TransmitData(output);
+            
+        }
+        #endregion
+
+        #region Overridable methods
+
+        /// <summary>
+        /// Pipe state change.
+        /// </summary>
+        /// <param name="newActiveState">new state.</param>
+        protected override void PipeStateChange(bool newActiveState)
+        {
+            if (isActive)
+            {
+                // Reacts only to the change from active to down. A pipe coming back up does not
+                // set isActive here; the USBDriverStatus message does that.
+                if (newActiveState == false)
+                {
+                    isActive = false;
+                    OnStatusActiveChanged();
+
+                    // Wakes threads waiting in ListDevices and RetrieveSettings. They then see
+                    // isActive false and return their defaults.
+                    lock (DeviceListLock)
+                        Monitor.Pulse(DeviceListLock);
+
+                    lock (SettingsData)
+                        Monitor.Pulse(SettingsData);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Stop any communications
+        /// </summary>
+        public override void Stop()
+        {
+            isActive = false;
+            OnStatusActiveChanged();
+
+            // Raise this event before calling base class
+            // that will actually shutdown the threads.
+            OnStopped();
+
+            base.Stop();
+        }
+        #endregion
+
+        public void RegisterUSBInsertNotification(IUsbInsertNotification iuin)
+        {
+            // Replaces any earlier notifier without disposing it. Passing null turns off
+            // prompting.
+            this.uin = iuin;
+            if (this.uin != null)
+                this.uin.Initialize(SessionId, this);
+        }
+
+        public IUsbInsertNotification usbInsertNotification { get{ return uin; } }
+
+        /// <summary>
+        /// Disposes only the registered insertion notifier. The disposing flag is not used.
+        /// </summary>
+        protected void Dispose(bool disposing)
+        {
+            if (this.uin != null)
+            {
+                this.uin.Dispose();
+                this.uin = null;
+            }
+        }
+
+        public override void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+            base.Dispose();
+        }
+    }
+
+}
