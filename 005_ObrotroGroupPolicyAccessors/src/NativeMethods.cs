@@ -14,6 +14,10 @@ namespace Obrotro.GroupPolicy.Accessors
     /// </summary>
     internal static class NativeMethods
     {
+        public const int SUCCESS = 0;
+        public const int ERROR_FILE_NOT_FOUND = 2;
+        public const int ERROR_ACCESS_DENIED = 5;
+
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, BestFitMapping = false, ThrowOnUnmappableChar = true)]
         public static extern int RegOpenKeyEx(RegistryHandle hKey, string subKey, int ulOptions, RegistryAccess samDesired, out RegistryHandle hkResult);
 
@@ -37,6 +41,9 @@ namespace Obrotro.GroupPolicy.Accessors
         public static extern int RegQueryValueEx(RegistryHandle hKey, string valueName, int reserved, ref RegistryValueKind type, byte[] data, ref int dataCount);
 
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, BestFitMapping = false, ThrowOnUnmappableChar = true)]
+        public static extern int RegQueryValueEx(RegistryHandle hKey, string valueName, IntPtr reserved, out RegistryValueKind type, byte[] data, ref uint dataCount);
+
+        [DllImport("advapi32.dll", CharSet = CharSet.Unicode, BestFitMapping = false, ThrowOnUnmappableChar = true)]
         public static extern int RegSetValueEx(RegistryHandle hKey, string LpValueName, int reserved, RegistryValueKind dwType, byte[] data, int dataCount);
 
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, BestFitMapping = false, ThrowOnUnmappableChar = true)]
@@ -47,6 +54,19 @@ namespace Obrotro.GroupPolicy.Accessors
 
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, BestFitMapping = false, ThrowOnUnmappableChar = true)]
         public static extern int RegNotifyChangeKeyValue(RegistryHandle hKey, bool watchSubTree, NotifyFilter notifyFilter, IntPtr hEvent, bool asynchronous);
+
+        [DllImport("advapi32.dll", CharSet = CharSet.Unicode, BestFitMapping = false, ThrowOnUnmappableChar = true)]
+        public static extern int RegNotifyChangeKeyValue(RegistryHandle hKey, bool watchSubTree, NotifyFilter notifyFilter, SafeWaitHandle hEvent, bool asynchronous);
+
+        /// <summary>
+        /// Waits for and enters the machine (true) or user (false) policy section. Zero means it
+        /// was not entered.
+        /// </summary>
+        [DllImport("userenv.dll", SetLastError = true)]
+        public static extern IntPtr EnterCriticalPolicySection(bool machine);
+
+        [DllImport("userenv.dll", SetLastError = true)]
+        public static extern bool LeaveCriticalPolicySection(IntPtr handle);
 
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, BestFitMapping = false, ThrowOnUnmappableChar = true)]
         public static extern int RegEnumValue(RegistryHandle hKey, int index, System.Text.StringBuilder lpValueName, ref int lpcbValueName, IntPtr lpReserved, out RegistryValueKind lpType, IntPtr lpData, ref int lpcbData);

@@ -626,13 +626,13 @@ namespace Obrotro.GroupPolicy.Accessors
             // Software\Policies base path, which the default BasePath is.
             bool perMachine = !ExplicitSession.HasValue && _attributes.Values.Any(a => a.BasePath.StartsWith(@"Software\Policies", StringComparison.OrdinalIgnoreCase));
 
-            if (Locking == LockSetting.UseDefault)
+            if (Locking == LockSetting.Automatic)
             {
                 // Per-machine reads skip the policy lock; every other case locks.
                 Locking = perMachine ? LockSetting.No : LockSetting.Yes;
             }
 
-            if (Caching == CacheSetting.UseDefault)
+            if (Caching == CacheSetting.Automatic)
             {
                 // Since perMachine already requires no explicit session, this gives Preload
                 // exactly when perMachine is false. Example: ExplicitSession = 2 gives Locking Yes

@@ -2,7 +2,6 @@ namespace Dazzle.Model
 {
 	using System.Net.Sockets;
 	
-	using Dazzle.Config;
 	
 	static public class FMD
 	{

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Obrotro.DeliveryServices.Resources.File;
 using Obrotro.DeliveryServices.Clients.EnumeratorView;
 
 namespace Dazzle.Model

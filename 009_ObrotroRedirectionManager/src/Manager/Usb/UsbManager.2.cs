@@ -9,7 +9,6 @@ using System.Text;
 using System.Threading;
 using System.Xml;
 using System.Windows.Forms;
-using Obrotro.ICAClient.Compatibility;
 using Obrotro.RedirectionManager.COM;
 using Obrotro.RedirectionManager.Manager.Common;
 using Obrotro.RedirectionManager.Properties;

@@ -1,12 +1,10 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Security;
-using Obrotro.DeliveryServices.Clients.AuthManager;
 
 using System.Security.Permissions;
 using System.Security.Principal;
 
-using Obrotro.DeliveryServices.Clients.Common;
 
 namespace Obrotro.DeliveryServices.Admin
 {
