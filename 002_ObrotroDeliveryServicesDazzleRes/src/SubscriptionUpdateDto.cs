@@ -43,7 +43,7 @@ namespace Obrotro.DeliveryServices.DazzleResources.Contract
     ///</subscriptionupdate>
     /// </code>
     /// </summary>
-    [XmlRoot(ElementName = RootElement, Namespace = "http://obrotro.com/delivery-services/2-0/subscriptions")]
+    [XmlRoot(ElementName = RootElement)]
     public class SubscriptionUpdateDto : IClientParameters
     {
         // XML element name of the root element
@@ -65,7 +65,7 @@ namespace Obrotro.DeliveryServices.DazzleResources.Contract
         /// Gets or sets the Properties in the request
         /// </summary>
         [XmlArrayItem("property")]
-        [XmlArray("data", Order = 1)]
+        [XmlArray("data", Order = 1, Namespace = "http://obrotro.com/delivery-services/2-0/subscriptions")]
         public List<SubscriptionPropertyDto> Properties { get; set; }
 
         /// <summary>
