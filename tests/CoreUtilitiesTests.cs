@@ -109,7 +109,8 @@ namespace Obrotro.Tests
             Assert.Equal(3, dictionary.Count);
             Assert.Equal(33, dictionary["three"]);
             Assert.True(dictionary.ContainsKey("one"));
-            Assert.True(dictionary.Contains(new KeyValuePair<string, int>("two", 2)));
+            bool contains = dictionary.Contains(new KeyValuePair<string, int>("two", 2));
+            Assert.True(contains);
             int value;
             Assert.True(dictionary.TryGetValue("two", out value));
             Assert.Equal(2, value);
