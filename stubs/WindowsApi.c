@@ -373,7 +373,8 @@ LONG RegDeleteValueW(HKEY hKey, const WCHAR *valueName)
 }
 
 /*
- * A key with subkeys is refused, as Windows does. The deleted key stays in memory, marked, so that
+ * A key with subkeys is refused, as Windows does, and so are the keys right under
+ * HKEY_LOCAL_MACHINE, which are its hives there. The deleted key stays in memory, marked, so that
  * handles still open on it answer ERROR_KEY_DELETED.
  */
 LONG RegDeleteKeyExW(HKEY hKey, const WCHAR *subKey, DWORD samDesired, DWORD reserved)
@@ -390,7 +391,7 @@ LONG RegDeleteKeyExW(HKEY hKey, const WCHAR *subKey, DWORD samDesired, DWORD res
         {
             rv = ERROR_FILE_NOT_FOUND;
         }
-        else if (key == &local_machine || key->children)
+        else if (key == &local_machine || key->parent == &local_machine || key->children)
         {
             rv = ERROR_ACCESS_DENIED;
         }

@@ -8,7 +8,7 @@ namespace Obrotro.Tests
 {
     public class SubscriptionDocumentTests
     {
-        // The two requests exactly as SubscriptionUpdateDto's comment documents them.
+        // The standalone request exactly as SubscriptionUpdateDto's comment documents it.
         private const string StandaloneRequest = @"<subscriptionupdate xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"" updateType=""Full"" updateDataMode=""Replace"">
 	<data
 		xmlns=""http://obrotro.com/delivery-services/2-0/subscriptions""
@@ -24,18 +24,8 @@ namespace Obrotro.Tests
 	<clientAddress></clientAddress>
 </subscriptionupdate>";
 
-        private const string AccountStoreRequest = @"<subscriptionupdate xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"" updateType=""Full"" updateDataMode=""Replace"">
-	<data
-		xmlns=""http://obrotro.com/delivery-services/2-0/subscriptions""
-		xmlns:xi=""http://www.w3.org/2001/XInclude"">
-		<property key=""OBJECTID"">
-		    <value>{60BD338E-BB67-437B-9EDA-F0C30B307F58}</value>
-	    </property>
-	    <property key=""RESIN_DESKTOPTITLE"">
-		    <value>Default</value>
-	    </property>
-	</data>
-</subscriptionupdate>";
+        // The account store request is the same without the client elements.
+        private static readonly string AccountStoreRequest = StandaloneRequest.Replace("\t<clientName></clientName>\n\t<clientAddress></clientAddress>\n", "");
 
         private static List<SubscriptionPropertyDto> Properties()
         {
