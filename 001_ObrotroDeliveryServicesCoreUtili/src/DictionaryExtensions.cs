@@ -5,12 +5,12 @@ namespace Obrotro.DeliveryServices.CoreUtilities
     public static class DictionaryExtensions
     {
         /// <summary>
-        /// Returns the value stored under the key, or the default when the key is absent.
+        /// Returns the value stored under the key, or the type's default when the key is absent.
         /// </summary>
-        public static TValue GetOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue = default(TValue))
+        public static TValue GetOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key)
         {
             TValue value;
-            return dictionary.TryGetValue(key, out value) ? value : defaultValue;
+            return dictionary.TryGetValue(key, out value) ? value : default(TValue);
         }
     }
 }
