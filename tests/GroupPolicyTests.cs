@@ -45,6 +45,12 @@ namespace Obrotro.Tests
             get { return FindSetting<string>("PolicyOnly"); }
         }
 
+        [PolicySetting(Phase = Phase.Machine, Path = @"Tests\Machine", Value = "Owner")]
+        public string Owner
+        {
+            get { return FindSetting<string>("Owner"); }
+        }
+
         public string NotASetting
         {
             get { return ""; }
@@ -78,6 +84,7 @@ namespace Obrotro.Tests
             PolicyWriter.SetSetting<MachineSettings>("limit", 25);
             PolicyWriter.SetSetting<MachineSettings>("Enabled", false);
             PolicyWriter.SetSetting<MachineSettings>("Servers", new[] { "one", "two" });
+            PolicyWriter.SetSetting<MachineSettings>("Owner", "red");
 
             using (var settings = new MachineSettings())
             {
@@ -86,6 +93,7 @@ namespace Obrotro.Tests
                 Assert.Equal(25, settings.Limit);
                 Assert.False(settings.Enabled);
                 Assert.Equal(new[] { "one", "two" }, settings.Servers);
+                Assert.Equal("red", settings.Owner);
             }
         }
 

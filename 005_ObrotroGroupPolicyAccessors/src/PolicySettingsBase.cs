@@ -158,7 +158,7 @@ namespace Obrotro.GroupPolicy.Accessors
             internal T ReadFromRegistry<T>(T defaultValue, int SessionID, out PolicyResult policyResult)
             {
                 Tracer.Accessors.Entry(Accessibility.Public, "PolicySettingAttribute", "ReadFromRegistry");
-                Tracer.Accessors.Info("PolicySettingAttribute::ReadFromRegistry: defaultValue = {0}, SessionID= {1}", defaultValue.ToString(), SessionID);
+                Tracer.Accessors.Info("PolicySettingAttribute::ReadFromRegistry: defaultValue = {0}, SessionID= {1}", defaultValue, SessionID);
                 // Starts as EnabledGpo and is lowered to Local or Default as each source turns out
                 // to be missing.
                 policyResult = PolicyResult.EnabledGpo;
