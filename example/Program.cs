@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using Obrotro.DeliveryServices.CoreUtilities;
+using Dazzle.Model;
+using Obrotro.DeliveryServices.Clients.EnumeratorView;
 using Obrotro.DeliveryServices.DazzleResources.Contract;
+using Obrotro.DeliveryServices.Mvc.Contract;
 using Obrotro.DeliveryServices.ResourcesCommon.Contract.DataTransferObjects;
 using Obrotro.GroupPolicy.Accessors;
 using Obrotro.RedirectionManager.COM;
@@ -98,6 +102,32 @@ namespace Example
                 Console.WriteLine("Policy setting Greeting: {0} ({1})", greeting, result);
             }
             PolicyWriter.CleanRegistry<ExampleSettings>();
+
+            // 003: an endpoints document written and read back.
+            var endpoints = new EndpointsDto { Endpoints = new List<EndpointDto> { new EndpointDto { Id = "auth", Url = "https://store.example/auth", Capabilities = new List<string> { "tokens", "logon" } } } };
+            EndpointDto endpoint = RoundTrip(endpoints).Endpoints[0];
+            Console.WriteLine("Endpoint read back: {0} at {1}, capabilities: {2}", endpoint.Id, endpoint.Url, string.Join(", ", endpoint.Capabilities));
+
+            // 004: a result document written and read back.
+            AssignDesktopResultDto assigned = RoundTrip(AssignDesktopResultDto.CreateSuccessfulResult("PC01"));
+            Console.WriteLine("AssignDesktop result read back: {0}, {1}", assigned.Status, assigned.NetbiosName);
+
+            // 008: a list whose state changes.
+            var list = new CollectionWithState<string>();
+            var raised = new List<string>();
+            list.PropertyChanged += (sender, e) => raised.Add(e.PropertyName);
+            list.State = ListState.Loading;
+            list.State = ListState.Loading;
+            list.State = ListState.Loaded;
+            Console.WriteLine("CollectionWithState Loading, Loading, Loaded: PropertyChanged raised {0}", string.Join(", ", raised));
+        }
+
+        private static T RoundTrip<T>(T document)
+        {
+            var serializer = new XmlSerializer(typeof(T));
+            var text = new StringWriter();
+            serializer.Serialize(text, document);
+            return (T)serializer.Deserialize(new StringReader(text.ToString()));
         }
     }
 }
