@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Obrotro.DeliveryServices.CoreUtilities;
 using Xunit;
 
@@ -134,6 +135,32 @@ namespace Obrotro.Tests
             Assert.Throws<ArgumentException>(() => dictionary.Add("one", 2));
             Assert.Equal(1, dictionary["one"]);
             Assert.Throws<KeyNotFoundException>(() => dictionary["none"]);
+        }
+
+        [Fact]
+        public void EnumerationAndKeysAndValuesAreNotDisturbedByAnotherThreadsWrites()
+        {
+            var dictionary = new MultiReadWriteDictionary<string, int>();
+            dictionary.Add("one", 1);
+            dictionary.Add("two", 2);
+            var seen = new List<string>();
+            foreach (var pair in dictionary)
+            {
+                seen.Add(pair.Key);
+                Task.Run(() => dictionary.Add("added" + pair.Value, 0)).Wait();
+            }
+            foreach (var key in dictionary.Keys)
+            {
+                Task.Run(() => dictionary.Remove("added1")).Wait();
+            }
+            foreach (var value in dictionary.Values)
+            {
+                Task.Run(() => dictionary["again" + value] = value).Wait();
+            }
+
+            Assert.Equal(new[] { "one", "two" }, seen);
+            Assert.Equal(6, dictionary.Count);
+            Assert.False(dictionary.ContainsKey("added1"));
         }
     }
 

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
 using Obrotro.GroupPolicy.Accessors;
 using Xunit;
 
@@ -95,6 +98,59 @@ namespace Obrotro.Tests
                 Assert.Equal(new[] { "one", "two" }, settings.Servers);
                 Assert.Equal("red", settings.Owner);
             }
+        }
+
+        /// <summary>
+        /// Reads settings on threads of the test's own, with the trace records of 005 caught, and
+        /// returns the method entry and exit records of those threads.
+        /// </summary>
+        private static List<string> EntryExitRecords(int threads, Action<MachineSettings> read)
+        {
+            var records = new StringWriter();
+            var listener = new TextWriterTraceListener(records);
+            System.Diagnostics.Trace.Listeners.Add(listener);
+            try
+            {
+                var readers = new List<Thread>();
+                for (int i = 0; i < threads; i++)
+                {
+                    readers.Add(new Thread(() => { using (var settings = new MachineSettings()) { read(settings); } }) { Name = "Reader" + i });
+                }
+                readers.ForEach(thread => thread.Start());
+                readers.ForEach(thread => thread.Join());
+            }
+            finally
+            {
+                System.Diagnostics.Trace.Listeners.Remove(listener);
+            }
+            return new List<string>(records.ToString().Split('\n')).FindAll(record => record.Contains("(Reader") || record.Contains(".ReadFromRegistry"));
+        }
+
+        [Fact]
+        public void TraceRecordsOfRepeatedReadsKeepTheirIndent()
+        {
+            var records = EntryExitRecords(1, settings => settings.Title.Insert(0, settings.Limit.ToString()));
+
+            var entries = records.FindAll(record => record.EndsWith("(Reader0) PolicySettingAttribute.ReadFromRegistry()"));
+            Assert.Equal(2, entries.Count);
+            Assert.Equal(entries[0], entries[1]);
+        }
+
+        [Fact]
+        public void TraceRecordsOfThreadsReadingTogetherStayWhole()
+        {
+            PolicyWriter.SetSetting<MachineSettings>("Title", "shared");
+            var records = EntryExitRecords(4, settings =>
+            {
+                for (int i = 0; i < 500; i++)
+                {
+                    settings.Title.Trim();
+                    settings.RereadSettings();
+                }
+            });
+
+            Assert.Equal(4008, records.FindAll(record => record.Contains("(Reader")).Count);
+            Assert.All(records, record => Assert.Matches(@"^\[MX_GroupPolicy_Accessors\] Paranoid Informational: *\([^()]+\) PolicySettingAttribute\.ReadFromRegistry(, key == null)?\(\)$", record));
         }
 
         [Fact]

@@ -115,6 +115,19 @@ namespace Obrotro.Tests
         }
 
         [Fact]
+        public void OneTimeTicketClonesAsATicket()
+        {
+            var ticket = new AccessOneTimeTicketDto { Url = "https://store.example/ticket" };
+            object copy = ticket.Clone();
+            object viaInterface = ((System.ICloneable)ticket).Clone();
+
+            Assert.IsType<AccessOneTimeTicketDto>(copy);
+            Assert.IsType<AccessOneTimeTicketDto>(viaInterface);
+            Assert.NotSame(ticket, copy);
+            Assert.Equal(ticket.Url, ((AccessOneTimeTicketDto)viaInterface).Url);
+        }
+
+        [Fact]
         public void LaunchResultXmlEqualityAndHash()
         {
             var withDetail = new LaunchResultDto { Status = LaunchResultDto.LaunchStatus.Retry, ResultDetail = new LaunchResultDetailDto() };

@@ -29,7 +29,9 @@ namespace Obrotro.DeliveryServices.CoreUtilities
             using (var locker = new ReadLocker(readerWriterLock))
             {
                 locker.EnterReadLock();
-                return dictionary.GetEnumerator();
+                // A copy taken under the lock, so writes on other threads cannot disturb the
+                // enumeration once the lock is released.
+                return dictionary.ToList().GetEnumerator();
             }
         }
 
@@ -38,7 +40,9 @@ namespace Obrotro.DeliveryServices.CoreUtilities
             using (var locker = new ReadLocker(readerWriterLock))
             {
                 locker.EnterReadLock();
-                return dictionary.GetEnumerator();
+                // A copy taken under the lock, so writes on other threads cannot disturb the
+                // enumeration once the lock is released.
+                return dictionary.ToList().GetEnumerator();
             }
         }
 
@@ -95,7 +99,8 @@ namespace Obrotro.DeliveryServices.CoreUtilities
                 {
                     throw new TimeoutException();
                 }
-                return dictionary.Remove(item.Key);
+                // Removes the entry only when its value matches too, as ICollection requires.
+                return ((ICollection<KeyValuePair<TKey, TValue>>)dictionary).Remove(item);
             }
         }
 
@@ -197,7 +202,8 @@ namespace Obrotro.DeliveryServices.CoreUtilities
                 using (var locker = new ReadLocker(readerWriterLock))
                 {
                     locker.EnterReadLock();
-                    return dictionary.Keys;
+                    // A read-only copy, so the caller never holds a live view of the dictionary.
+                    return dictionary.Keys.ToList().AsReadOnly();
                 }
             }
         }
@@ -209,7 +215,7 @@ namespace Obrotro.DeliveryServices.CoreUtilities
                 using (var locker = new ReadLocker(readerWriterLock))
                 {
                     locker.EnterReadLock();
-                    return dictionary.Values;
+                    return dictionary.Values.ToList().AsReadOnly();
                 }
             }
         }

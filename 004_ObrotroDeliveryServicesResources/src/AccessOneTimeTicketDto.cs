@@ -12,11 +12,11 @@ namespace Obrotro.DeliveryServices.ResourcesCommon.Contract.DataTransferObjects
         /// Create a copy of the current object.
         /// </summary>
         /// <returns>The clone instance of the object.</returns>
-        public MachinePowerOffDto Clone()
+        public AccessOneTimeTicketDto Clone()
         {
             // Only Url is carried over into the object that is returned; its type is the one
             // declared by this method.
-            return new MachinePowerOffDto { Url = Url };
+            return new AccessOneTimeTicketDto { Url = Url };
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace Obrotro.DeliveryServices.ResourcesCommon.Contract.DataTransferObjects
         {
             // Explicit interface member, reached only through an ICloneable reference; it builds
             // the same type as the typed Clone.
-            return new MachinePowerOffDto { Url = Url };
+            return new AccessOneTimeTicketDto { Url = Url };
         }
     }
 }

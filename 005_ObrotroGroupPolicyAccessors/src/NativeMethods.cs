@@ -50,7 +50,7 @@ namespace Obrotro.GroupPolicy.Accessors
         public static extern int RegCreateKeyEx(RegistryHandle hKey, string subKey, uint ulOptions, string lpClass, int dwOptions, RegistryAccess samDesired, IntPtr lpSecurityAttributes, out RegistryHandle hkResult, out int lpDwDisposition);
 
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, BestFitMapping = false, ThrowOnUnmappableChar = true)]
-        public static extern int RegQueryInfoKey(RegistryHandle hKey, out System.Text.StringBuilder lpClassName, ref uint lpccbClass, IntPtr lpReserved, out uint lpcSubKeys, out uint lpcbMaxSubKeyLen, out uint lpcbMaxClassLen, out uint lpcValues, out uint lpcbMaxValueNameLen, out uint lpcbMaxValueLen, out uint lpcbSecurityDescriptor, IntPtr lpftLastWriteTime);
+        public static extern int RegQueryInfoKey(RegistryHandle hKey, System.Text.StringBuilder lpClassName, ref uint lpccbClass, IntPtr lpReserved, out uint lpcSubKeys, out uint lpcbMaxSubKeyLen, out uint lpcbMaxClassLen, out uint lpcValues, out uint lpcbMaxValueNameLen, out uint lpcbMaxValueLen, out uint lpcbSecurityDescriptor, IntPtr lpftLastWriteTime);
 
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, BestFitMapping = false, ThrowOnUnmappableChar = true)]
         public static extern int RegNotifyChangeKeyValue(RegistryHandle hKey, bool watchSubTree, NotifyFilter notifyFilter, IntPtr hEvent, bool asynchronous);

@@ -377,8 +377,12 @@ namespace Obrotro.GroupPolicy.Accessors
                     Tracer.Accessors.Info("PolicySettingsBase::PolicyLock Phase.Machine, got lock");
                     if (machineHandle == IntPtr.Zero)
                     {
-                        Tracer.Accessors.Error("Failed to acquire machine policy lock", Marshal.GetLastWin32Error());
-                        throw new System.Runtime.InteropServices.COMException("Failed to acquire machine policy lock", Marshal.GetLastWin32Error());
+                        int error = Marshal.GetLastWin32Error();
+                        Tracer.Accessors.Error("Failed to acquire machine policy lock", error);
+                        // No caller gets this object to dispose, so the user section taken above
+                        // is released here.
+                        Dispose();
+                        throw new System.Runtime.InteropServices.COMException("Failed to acquire machine policy lock", error);
                     }
                 }
 
@@ -1098,10 +1102,9 @@ namespace Obrotro.GroupPolicy.Accessors
                     {
                         Tracer.Accessors.Error("GroupPolicy.Accessors: Failure on update thread, no longer listening for policy changes, {0}", ex.ToString());
                     }
-                    // The exit handle is closed on its own; the rest are notification events to
-                    // release.
+                    // The exit handle stays open for Dispose, which closes it once this thread has
+                    // ended; the rest are notification events to release.
                     handles.Remove(_exitHandle);
-                    _exitHandle.Close();
 
                     foreach (EventWaitHandle handle in handles)
                     {
@@ -1227,6 +1230,13 @@ namespace Obrotro.GroupPolicy.Accessors
                     // Blocks until the listener thread ends, which may include waiting for a
                     // reread in progress.
                     _updateThread.Join();
+                }
+
+                // Closed only after the listener has ended, whichever way it ended, so neither
+                // side uses it closed.
+                if (_exitHandle != null)
+                {
+                    _exitHandle.Close();
                 }
             }
         }

@@ -283,10 +283,11 @@ namespace Obrotro.GroupPolicy.Accessors
         /// </summary>
         private static bool HasChildren(RegistryHandle key)
         {
-            StringBuilder keyName;
+            // No class name is asked for: a null buffer with a length of 0.
+            StringBuilder keyName = null;
             uint cchName = 0;
             uint subKeys, subKeyNameMaxLen, subKeyClassMaxLen, values, valueNameMaxLen, valueDataMaxLen, securityDescriptor;
-            var rv = NativeMethods.RegQueryInfoKey(key, out keyName, ref cchName, IntPtr.Zero, out subKeys, out subKeyNameMaxLen, out subKeyClassMaxLen,
+            var rv = NativeMethods.RegQueryInfoKey(key, keyName, ref cchName, IntPtr.Zero, out subKeys, out subKeyNameMaxLen, out subKeyClassMaxLen,
                                  out values, out valueNameMaxLen, out valueDataMaxLen, out securityDescriptor, IntPtr.Zero);
             if (rv != ERROR_SUCCESS)
                 throw new IOException("RegQueryInfoKey error: " + rv);

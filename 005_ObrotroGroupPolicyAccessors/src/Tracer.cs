@@ -182,7 +182,8 @@ namespace Obrotro.GroupPolicy.Accessors
             [ThreadStatic]
             private static int s_indentLevel;
             /// <summary>
-            /// Reused buffer, cleared at the start of every entry or exit record.
+            /// Reused buffer, cleared at the start of every entry or exit record. Its lock keeps
+            /// the records of threads tracing together apart.
             /// </summary>
             private StringBuilder m_sb = new StringBuilder(128);
             #endregion
@@ -214,39 +215,43 @@ namespace Obrotro.GroupPolicy.Accessors
                 // severity.
                 if (!IsEnabled(Trace.Category.Paranoid, severity))
                     return;
-                m_sb.Length = 0; // Clearout
-                m_sb.Append(Indent(entry));
-                m_sb.Append("(");
-                // The thread name is preferred, and the managed thread ID is used when there is no
-                // name.
-                if (!String.IsNullOrEmpty(Thread.CurrentThread.Name))
-                    m_sb.Append(Thread.CurrentThread.Name);
-                else
-                    m_sb.Append(Thread.CurrentThread.ManagedThreadId);
-                m_sb.Append(") ");
-                m_sb.Append(className);
-                m_sb.Append(".");
-                m_sb.Append(methodName);
-                m_sb.Append("(");
-                // Args are formatted only with a non-empty format. The short overload passes an
-                // empty format, which gives "()".
-                if (!String.IsNullOrEmpty(format))
-                    m_sb.AppendFormat(CultureInfo.CurrentCulture, format, args);
-                m_sb.Append(")");
-                RecordTrace(Trace.Category.Paranoid, severity, m_sb.ToString());
+                lock (m_sb)
+                {
+                    m_sb.Length = 0; // Clearout
+                    m_sb.Append(Indent(entry));
+                    m_sb.Append("(");
+                    // The thread name is preferred, and the managed thread ID is used when there is
+                    // no name.
+                    if (!String.IsNullOrEmpty(Thread.CurrentThread.Name))
+                        m_sb.Append(Thread.CurrentThread.Name);
+                    else
+                        m_sb.Append(Thread.CurrentThread.ManagedThreadId);
+                    m_sb.Append(") ");
+                    m_sb.Append(className);
+                    m_sb.Append(".");
+                    m_sb.Append(methodName);
+                    m_sb.Append("(");
+                    // Args are formatted only with a non-empty format. The short overload passes an
+                    // empty format, which gives "()".
+                    if (!String.IsNullOrEmpty(format))
+                        m_sb.AppendFormat(CultureInfo.CurrentCulture, format, args);
+                    m_sb.Append(")");
+                    RecordTrace(Trace.Category.Paranoid, severity, m_sb.ToString());
+                }
             }
             #endregion
 
             #region Private Functions
             /// <summary>
-            /// Padding reflects the depth before this call, and an entry then deepens the level by
-            /// one. Example: level 2 gives four spaces. The level is never allowed below zero.
+            /// Padding reflects the depth before this call; an entry then deepens the level by one
+            /// and an exit makes it shallower by one. Example: level 2 gives four spaces. The level
+            /// is never allowed below zero.
             /// </summary>
             private static string Indent(bool indent)
             {
                 var sb = new StringBuilder(s_indentLevel * INDENT_SIZE);
                 sb.Append(' ', s_indentLevel * INDENT_SIZE);
-                s_indentLevel += indent ? 1 : 0;
+                s_indentLevel += indent ? 1 : -1;
                 if (s_indentLevel < 0)
                     s_indentLevel = 0;
                 return sb.ToString();

@@ -345,7 +345,7 @@ internal partial class Module1
 	[DllImport("msvcr90clr.dll", CallingConvention = CallingConvention.ThisCall, EntryPoint = "?c_str@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEPBDXZ", SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public unsafe static extern char* alf(std.aq * p0);
+	public unsafe static extern sbyte* alf(std.aq * p0);
 
 	[DllImport("msvcr90clr.dll", CallingConvention = CallingConvention.ThisCall, EntryPoint = "?copy@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEIPADII@Z", SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -783,7 +783,7 @@ internal partial class Module1
 		uint num = (uint)(*(int*)_this);
 		if (num != 0) {
 			nint val = new IntPtr(num);
-			return (ValueType)GCHandle.FromIntPtr(val);
+			return (ValueType)GCHandle.FromIntPtr(val).Target;
 		}
 		return null;
 	}
