@@ -101,6 +101,10 @@ namespace Obrotro.Tests
             polls = Polls("7 CTXFLS2");
             Thread.Sleep(1500);
             Assert.Equal(polls, Polls("7 CTXFLS2"));
+
+            controller.AddManager(7, ManagerCategory.WC);
+            Assert.IsType<WCManager>(controller.GetManager(7, ManagerCategory.WC));
+            controller.RemoveAll();
         }
 
         [Fact]

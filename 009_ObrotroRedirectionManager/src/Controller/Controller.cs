@@ -101,6 +101,8 @@ namespace Obrotro.RedirectionManager.Controller
                             pair.Value.ManagerObject = null;
                         }
                     }
+                    // Every manager has stopped, so each session and category may be added again.
+                    this.Managers.Clear();
                 }
             }
         }

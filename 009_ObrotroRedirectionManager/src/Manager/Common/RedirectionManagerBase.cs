@@ -23,11 +23,21 @@ namespace Obrotro.RedirectionManager.Manager.Common
 
         private static readonly int SizeInfoLength = "<Size>0x12345678</Size>".Length;
 
+        /// <summary>
+        /// How long a caller waits for the client's reply to a request before it gives up.
+        /// </summary>
+        protected static readonly TimeSpan ReplyTimeout = TimeSpan.FromSeconds(30);
+
         private readonly String channelName;
 
         private readonly int sessionId;
 
         private readonly object readLock = new object();
+
+        /// <summary>
+        /// What the last pipe read delivered; 0 at the end of the stream or when the read failed.
+        /// </summary>
+        private int bytesRead;
 
         private FileStream pipeFStream;
 
@@ -230,6 +240,12 @@ namespace Obrotro.RedirectionManager.Manager.Common
                 catch (Exception)
                 {
                     this.PipeStateChange(false);
+                    // A pipe created before the failure is closed, so the next pass does not
+                    // leave it open.
+                    if (pipeHandle != null && !pipeHandle.IsClosed)
+                    {
+                        UnsafeNamedPipe.ClosePipe(pipeHandle);
+                    }
                     Thread.Sleep(1000);
                 }
             }
@@ -257,7 +273,7 @@ namespace Obrotro.RedirectionManager.Manager.Common
                             {
                                 byte[] msg = this.ReadAsync(msgLength);
 
-                                if (KeepAlive)
+                                if (KeepAlive && msg.Length == msgLength)
                                 {
                                     this.ProcessData(msg);
                                 }
@@ -268,6 +284,11 @@ namespace Obrotro.RedirectionManager.Manager.Common
                             }
                         }
                         stream.Close();
+                    }
+                    else
+                    {
+                        // A short header means the pipe has ended or failed.
+                        break;
                     }
                 } // keepalive
             }
@@ -280,7 +301,7 @@ namespace Obrotro.RedirectionManager.Manager.Common
         {
             try
             {
-                pipeFStream.EndRead(asyncResult);
+                bytesRead = pipeFStream.EndRead(asyncResult);
             }
             catch
             {
@@ -314,10 +335,23 @@ namespace Obrotro.RedirectionManager.Manager.Common
                 if (!pipeHandle.IsClosed)
                 {
                     byte[] data = new byte[count];
+                    int offset = 0;
                     lock (readLock)
                     {
-                        pipeFStream.BeginRead(data, 0, count, readAsyncCallback, readLock);
-                        System.Threading.Monitor.Wait(readLock);
+                        // A read may deliver fewer bytes than asked for, so reads repeat until
+                        // the data is whole; a read that delivers none means the pipe has ended.
+                        while (offset < count)
+                        {
+                            bytesRead = 0;
+                            pipeFStream.BeginRead(data, offset, count - offset, readAsyncCallback, readLock);
+                            System.Threading.Monitor.Wait(readLock);
+                            if (bytesRead == 0)
+                            {
+                                PipeStateChange(false);
+                                return new byte[0];
+                            }
+                            offset += bytesRead;
+                        }
                     }
                     return data;
                 }

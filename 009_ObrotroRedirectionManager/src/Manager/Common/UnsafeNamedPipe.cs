@@ -74,6 +74,7 @@ namespace Obrotro.RedirectionManager.Manager.Common
 
             Process p = Process.GetCurrentProcess();
             UInt32 ret = UnsafeNativeMethods.OpenProcessToken(p.Handle, (UInt32)TOKEN_ACCESS.TOKEN_QUERY, out h);
+            p.Dispose();
             if (ret != 0)
             {
                 // Determine size
@@ -85,8 +86,10 @@ namespace Obrotro.RedirectionManager.Manager.Common
                     if (ret != 0)
                     {
                         TOKEN_PRIMARY_GROUP primaryGroup = (TOKEN_PRIMARY_GROUP)Marshal.PtrToStructure(ptr, typeof(TOKEN_PRIMARY_GROUP));
-                        Byte[] blob = new Byte[size];
-                        Marshal.Copy(primaryGroup.PrimaryGroup, blob, 0, (int)size);
+                        // The SID lies inside the buffer, so only the bytes from its start to the
+                        // buffer's end are copied.
+                        Byte[] blob = new Byte[size - (primaryGroup.PrimaryGroup.ToInt64() - ptr.ToInt64())];
+                        Marshal.Copy(primaryGroup.PrimaryGroup, blob, 0, blob.Length);
                         SecurityIdentifier sid = new SecurityIdentifier(blob, 0);
                         primaryGroupSid = sid.ToString();
                     }

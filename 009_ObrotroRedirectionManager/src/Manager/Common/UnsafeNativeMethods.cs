@@ -65,7 +65,7 @@ namespace Obrotro.RedirectionManager.Manager.Common
         [DllImport("kernel32.dll", SetLastError = true)]
         public static extern UInt32 FlushFileBuffers(SafeFileHandle hNamedPipe);
 
-        [DllImport("kernel32.dll", SetLastError = true)]
+        [DllImport("advapi32.dll", SetLastError = true)]
         public static extern UInt32 OpenProcessToken(IntPtr hProcess, UInt32 access, out SafeFileHandle hToken);
 
         [DllImport("advapi32.dll", SetLastError = true)]

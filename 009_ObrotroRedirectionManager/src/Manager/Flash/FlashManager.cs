@@ -109,6 +109,13 @@ namespace Obrotro.RedirectionManager.Manager.Flash
                             // Any text other than "Ready" marks the manager inactive.
                             isActive = reader.Value == "Ready";
                             OnStatusActiveChanged();
+                            if (!isActive)
+                            {
+                                // Wakes a thread waiting in RetrieveSettings, which then returns
+                                // the defaults.
+                                lock (SettingsData)
+                                    Monitor.Pulse(SettingsData);
+                            }
                         }
                         break;
                     case "FlashRetrieveSettings":
@@ -116,35 +123,41 @@ namespace Obrotro.RedirectionManager.Manager.Flash
                             // The lock is held while the reply is parsed, so the thread waiting in
                             // RetrieveSettings wakes only after all fields are written.
                             Monitor.Enter(SettingsData);
-
-                            if (reader.ReadToFollowing("FeatureState"))
+                            try
                             {
-                                String readOnlyAttrib = reader.GetAttribute("ReadOnly");
-                                if (readOnlyAttrib != null)
+                                if (reader.ReadToFollowing("FeatureState"))
                                 {
-                                    // Comparison ignores case, so "True" and "TRUE" also set
-                                    // read-only; without the attribute the previous value is kept.
-                                    SettingsData.FeatureStateReadOnly = (readOnlyAttrib.ToLower() == "true");
+                                    String readOnlyAttrib = reader.GetAttribute("ReadOnly");
+                                    if (readOnlyAttrib != null)
+                                    {
+                                        // Comparison ignores case, so "True" and "TRUE" also set
+                                        // read-only; without the attribute the previous value is
+                                        // kept.
+                                        SettingsData.FeatureStateReadOnly = (readOnlyAttrib.ToLower() == "true");
+                                    }
+
+                                    // Enum.Parse throws on an unknown name; the finally block below
+                                    // still pulses and releases the lock.
+                                    SettingsData.FeatureState = (FlashFeatureState)Enum.Parse(typeof(FlashFeatureState), reader.ReadString());
                                 }
 
-                                // Enum.Parse throws on an unknown name, and the lock would then
-                                // stay held, because Exit is not in a finally block.
-                                SettingsData.FeatureState = (FlashFeatureState)Enum.Parse(typeof(FlashFeatureState), reader.ReadString());
-                            }
+                                if (reader.ReadToFollowing("DownloadURL"))
+                                {
+                                    SettingsData.DownloadURL = reader.ReadString();
+                                }
 
-                            if (reader.ReadToFollowing("DownloadURL"))
+                                if (reader.ReadToFollowing("LearnMoreURL"))
+                                {
+                                    SettingsData.LearnMoreURL = reader.ReadString();
+                                }
+                            }
+                            finally
                             {
-                                SettingsData.DownloadURL = reader.ReadString();
+                                // Wakes the thread blocked in RetrieveSettings on the same object,
+                                // and releases the lock, even when the reply does not parse.
+                                Monitor.Pulse(SettingsData);
+                                Monitor.Exit(SettingsData);
                             }
-
-                            if (reader.ReadToFollowing("LearnMoreURL"))
-                            {
-                                SettingsData.LearnMoreURL = reader.ReadString();
-                            }
-
-                            // Wakes the thread blocked in RetrieveSettings on the same object.
-                            Monitor.Pulse(SettingsData);
-                            Monitor.Exit(SettingsData);
                         }
                         break;
                 }
@@ -202,12 +215,12 @@ namespace Obrotro.RedirectionManager.Manager.Flash
                 Monitor.Enter(SettingsData);
                 TransmitData(Encoding.UTF8.GetBytes("<FlashRetrieveSettings></FlashRetrieveSettings>"));
 
-                // If not really active on the other end then "wait" will never return.
-                // Require to re-check active status.
-                Monitor.Wait(SettingsData);
-                // PipeStateChange pulses on disconnect as well, so the wake-up may not be a reply;
-                // defaults are returned in that case.
-                if (isActive)
+                // If not really active on the other end, no reply comes and the wait ends after
+                // ReplyTimeout. Require to re-check active status.
+                bool answered = Monitor.Wait(SettingsData, ReplyTimeout);
+                // PipeStateChange, Stop and a not-ready status pulse as well, so the wake-up may
+                // not be a reply; defaults are returned in that case and when no reply came.
+                if (answered && isActive)
                 {
                     // Returns the shared instance rather than a copy, so later replies change the
                     // object the caller holds.
@@ -242,6 +255,10 @@ namespace Obrotro.RedirectionManager.Manager.Flash
         {
             isActive = false;
             OnStatusActiveChanged();
+            // PipeStateChange skips its pulse once isActive is false, so a thread waiting in
+            // RetrieveSettings is woken here.
+            lock (SettingsData)
+                Monitor.Pulse(SettingsData);
             // Listeners are notified before the base class stops.
             OnStopped();
 

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Security;
 using System.Security.Permissions;
 using System.Text;
 using System.Threading;
@@ -87,9 +88,16 @@ namespace Obrotro.RedirectionManager.Manager.Usb
                         if (xr.Read())
                         {
                             isActive = xr.Value == "Ready";
-                            // Waiters blocked in ListDevices or RetrieveSettings are not woken
-                            // here, only in PipeStateChange.
                             OnStatusActiveChanged();
+                            if (!isActive)
+                            {
+                                // Wakes threads waiting in ListDevices or RetrieveSettings, which
+                                // then see isActive false and return their defaults.
+                                lock (DeviceListLock)
+                                    Monitor.Pulse(DeviceListLock);
+                                lock (SettingsData)
+                                    Monitor.Pulse(SettingsData);
+                            }
                         }
                         break;
                     case "USBInsertionAction":
@@ -433,12 +441,12 @@ namespace Obrotro.RedirectionManager.Manager.Usb
                     TransmitData(Encoding.UTF8.GetBytes(
                         "<USBRetrieveSettings></USBRetrieveSettings>"));
 
-                    // Blocks with no timeout until the settings reply or a pipe drop pulses
-                    // SettingsData. If neither comes, the caller hangs.
-                    Monitor.Wait(SettingsData);
-                    // Re-checked because a pipe drop also wakes this wait. In that case
-                    // SettingsData holds stale values.
-                    if (isActive)
+                    // Blocks until the settings reply, a pipe drop, a not-ready status or Stop
+                    // pulses SettingsData, or else for ReplyTimeout.
+                    bool answered = Monitor.Wait(SettingsData, ReplyTimeout);
+                    // Re-checked because a pipe drop also wakes this wait. In that case, and when
+                    // no reply came, SettingsData holds stale values.
+                    if (answered && isActive)
                         returnVal = SettingsData;
                 }
             }
@@ -462,11 +470,12 @@ namespace Obrotro.RedirectionManager.Manager.Usb
                     TransmitData(Encoding.UTF8.GetBytes(
                         "<USBDeviceList></USBDeviceList>"));
 
-                    // Has no timeout. It wakes on a USBDeviceList reply or when PipeStateChange
-                    // pulses after the pipe goes down.
-                    Monitor.Wait(DeviceListLock);
+                    // Wakes on a USBDeviceList reply, or when the pipe goes down, the driver turns
+                    // not ready or the manager stops; with no reply within ReplyTimeout it gives
+                    // up and returns null.
+                    bool answered = Monitor.Wait(DeviceListLock, ReplyTimeout);
 
-                    if (isActive)
+                    if (answered && isActive)
                         returnVal = DeviceListData;
                 }
 
@@ -524,10 +533,10 @@ namespace Obrotro.RedirectionManager.Manager.Usb
         {
             if (isActive)
             {
-                // The device ID is joined into the XML as is, without escaping.
+                // The device ID is escaped, so markup characters in it stay text.
                 TransmitData(Encoding.UTF8.GetBytes(
                     "<USBDeviceAttach><DeviceID>" +
-                    ((UsbDevice)device).DeviceId + "</DeviceID>" +
+                    SecurityElement.Escape(((UsbDevice)device).DeviceId) + "</DeviceID>" +
                     "</USBDeviceAttach>"));
             }
         }
@@ -542,7 +551,7 @@ namespace Obrotro.RedirectionManager.Manager.Usb
             {
                 TransmitData(Encoding.UTF8.GetBytes(
                     "<USBDeviceRelease><DeviceID>" +
-                    ((UsbDevice)device).DeviceId + "</DeviceID>" +
+                    SecurityElement.Escape(((UsbDevice)device).DeviceId) + "</DeviceID>" +
                     "</USBDeviceRelease>"));
             }
         }
@@ -587,7 +596,7 @@ namespace Obrotro.RedirectionManager.Manager.Usb
             {
                 TransmitData(Encoding.UTF8.GetBytes(
                     "<USBSetRedirectionMode><DeviceID>" +
-                    ((UsbDevice)device).DeviceId + "</DeviceID>" +
+                    SecurityElement.Escape(((UsbDevice)device).DeviceId) + "</DeviceID>" +
                     "<Generic>" + (gUsb ? "true" : "false") + "</Generic>" +
                     "</USBSetRedirectionMode>"));
             }
@@ -608,7 +617,7 @@ namespace Obrotro.RedirectionManager.Manager.Usb
                     var device = InsertDeviceListData[i];
                     insertList.Append(device.Attach ? "<USBDeviceAttach>" : "<USBDeviceRelease>");
                     insertList.Append("<DeviceID>");
-                    insertList.Append(device.DeviceId);
+                    insertList.Append(SecurityElement.Escape(device.DeviceId));
                     insertList.Append("</DeviceID>");
                     insertList.Append(device.Attach ? "</USBDeviceAttach>" : "</USBDeviceRelease>");
                     // Each entry and then the list are cleared, so a second call sends an empty
@@ -661,6 +670,13 @@ namespace Obrotro.RedirectionManager.Manager.Usb
         {
             isActive = false;
             OnStatusActiveChanged();
+
+            // PipeStateChange skips its pulses once isActive is false, so threads waiting in
+            // ListDevices or RetrieveSettings are woken here.
+            lock (DeviceListLock)
+                Monitor.Pulse(DeviceListLock);
+            lock (SettingsData)
+                Monitor.Pulse(SettingsData);
 
             // Raise this event before calling base class
             // that will actually shutdown the threads.
