@@ -91,12 +91,7 @@ namespace Obrotro.RedirectionManager.Manager.Usb
                             OnStatusActiveChanged();
                             if (!isActive)
                             {
-                                // Wakes threads waiting in ListDevices or RetrieveSettings, which
-                                // then see isActive false and return their defaults.
-                                lock (DeviceListLock)
-                                    Monitor.Pulse(DeviceListLock);
-                                lock (SettingsData)
-                                    Monitor.Pulse(SettingsData);
+                                WakeWaiters();
                             }
                         }
                         break;
@@ -651,16 +646,22 @@ namespace Obrotro.RedirectionManager.Manager.Usb
                 {
                     isActive = false;
                     OnStatusActiveChanged();
-
-                    // Wakes threads waiting in ListDevices and RetrieveSettings. They then see
-                    // isActive false and return their defaults.
-                    lock (DeviceListLock)
-                        Monitor.Pulse(DeviceListLock);
-
-                    lock (SettingsData)
-                        Monitor.Pulse(SettingsData);
+                    WakeWaiters();
                 }
             }
+        }
+
+        /// <summary>
+        /// Wakes threads waiting in ListDevices and RetrieveSettings. They then see isActive false
+        /// and return their defaults.
+        /// </summary>
+        private void WakeWaiters()
+        {
+            lock (DeviceListLock)
+                Monitor.Pulse(DeviceListLock);
+
+            lock (SettingsData)
+                Monitor.Pulse(SettingsData);
         }
 
         /// <summary>
@@ -671,12 +672,9 @@ namespace Obrotro.RedirectionManager.Manager.Usb
             isActive = false;
             OnStatusActiveChanged();
 
-            // PipeStateChange skips its pulses once isActive is false, so threads waiting in
-            // ListDevices or RetrieveSettings are woken here.
-            lock (DeviceListLock)
-                Monitor.Pulse(DeviceListLock);
-            lock (SettingsData)
-                Monitor.Pulse(SettingsData);
+            // PipeStateChange skips its pulses once isActive is false, so the waiters are woken
+            // here.
+            WakeWaiters();
 
             // Raise this event before calling base class
             // that will actually shutdown the threads.
