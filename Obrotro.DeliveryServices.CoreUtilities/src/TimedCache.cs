@@ -201,7 +201,7 @@ namespace Obrotro.DeliveryServices.CoreUtilities
             // enumerating it would throw. Costs one full scan on every write or remove, so heavy
             // writers pay O(n) each time.
             List<TKey> entriesToRemove =
-                cache.Where(sle => sle.Value.IsValid() == false).Select(entry => entry.Key).ToList();
+                cache.Where(entry => entry.Value.IsValid() == false).Select(entry => entry.Key).ToList();
 
             entriesToRemove.ForEach(key => cache.Remove(key));
         }

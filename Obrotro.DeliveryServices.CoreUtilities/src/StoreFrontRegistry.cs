@@ -94,9 +94,9 @@ namespace Obrotro.DeliveryServices.CoreUtilities
                 }
                 else
                 {
-                    using (var createSubKey = Registry.LocalMachine.CreateSubKey(keyPath))
+                    using (var createdKey = Registry.LocalMachine.CreateSubKey(keyPath))
                     {
-                        SetProperty(createSubKey, propertyName, propertyValue);
+                        SetProperty(createdKey, propertyName, propertyValue);
                     }
                 }
             }
