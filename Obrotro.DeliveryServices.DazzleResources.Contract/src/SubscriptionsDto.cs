@@ -10,7 +10,7 @@ namespace Obrotro.DeliveryServices.DazzleResources.Contract
     /// wrapper.
     /// </summary>
     [Serializable]
-    [XmlRoot(ElementName = "subscriptions", Namespace = "http://vendor.example/delivery-services/2-0/subscriptions")]
+    [XmlRoot(ElementName = RootElement, Namespace = "http://vendor.example/delivery-services/2-0/subscriptions")]
     public class SubscriptionsDto : ICloneable
     {
         private const string RootElement = "subscriptions";

@@ -7,7 +7,7 @@ namespace Obrotro.DeliveryServices.DazzleResources.Contract
     /// The namespace must equal the one used by BaseSubscriptionXmlComponent for subscription
     /// elements.
     /// </summary>
-    [XmlRoot("subscriptionupdatebyid", Namespace = "http://vendor.example/delivery-services/2-0/subscriptions")]
+    [XmlRoot(RootElement, Namespace = "http://vendor.example/delivery-services/2-0/subscriptions")]
     public class SubscriptionUpdateByIdDto
     {
         private const string RootElement = "subscriptionupdatebyid";
