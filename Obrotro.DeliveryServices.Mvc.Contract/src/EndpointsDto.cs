@@ -9,7 +9,7 @@ namespace Obrotro.DeliveryServices.Mvc.Contract
 		public const string EndPointsContentType = "application/vnd.obrotro.endpoints+xml";
 	}
 
-    [Serializable()]
+    [Serializable]
     [XmlRoot(ElementName = "endpoints",
              Namespace = EndpointsNamespace)]
     public class EndpointsDto : ICloneable
@@ -20,7 +20,7 @@ namespace Obrotro.DeliveryServices.Mvc.Contract
         /// Each item is written as a repeated endpoint element directly under the root, with no
         /// wrapping list element.
         /// </summary>
-        [XmlElement("endpoint")]
+        [XmlElement(EndpointDto.RootElement)]
         public List<EndpointDto> Endpoints { get; set; }
 
         public object Clone()

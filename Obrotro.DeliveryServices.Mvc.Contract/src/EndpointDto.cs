@@ -5,12 +5,9 @@ using System.Xml.Serialization;
 namespace Obrotro.DeliveryServices.Mvc.Contract
 {
     [Serializable]
-    [XmlRoot(ElementName = "endpoint", Namespace = "http://obrotro.com/deliveryservices/1-0/endpoints")]
+    [XmlRoot(ElementName = RootElement, Namespace = EndpointsDto.EndpointsNamespace)]
     public class EndpointDto : ICloneable
     {
-        /// <summary>
-        /// Must be kept equal to the XmlRoot ElementName by hand.
-        /// </summary>
         public const string RootElement = "endpoint";
         private string _id;
         private string _url;
