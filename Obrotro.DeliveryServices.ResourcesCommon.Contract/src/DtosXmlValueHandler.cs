@@ -73,7 +73,7 @@ namespace Obrotro.DeliveryServices.ResourcesCommon.Contract.DataTransferObjects
 
             // A null or empty list writes nothing at all, not even an empty wrapper; reading then
             // sees no element for this value.
-            if (list == null || ((list.Count == 0))) { return; }
+            if (list == null || list.Count == 0) { return; }
 
             // Wrapper element, e.g. a list of two items gives ElementName holding two
             // ItemElementName children.

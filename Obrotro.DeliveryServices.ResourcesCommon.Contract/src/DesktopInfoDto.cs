@@ -1,7 +1,6 @@
 #region
 
 using System;
-using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 
 #endregion
