@@ -25,7 +25,7 @@ namespace Obrotro.GroupPolicy.Accessors
         public static extern int RegCloseKey(IntPtr hKey);
 
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, BestFitMapping = false, ThrowOnUnmappableChar = true)]
-        public static extern int RegDeleteValue(RegistryHandle hKey, string lpSubKey);
+        public static extern int RegDeleteValue(RegistryHandle hKey, string lpValueName);
 
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, BestFitMapping = false, ThrowOnUnmappableChar = true)]
         public static extern int RegDeleteKey(RegistryHandle hKey, string lpSubKey);
@@ -44,7 +44,7 @@ namespace Obrotro.GroupPolicy.Accessors
         public static extern int RegQueryValueEx(RegistryHandle hKey, string valueName, IntPtr reserved, out RegistryValueKind type, byte[] data, ref uint dataCount);
 
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, BestFitMapping = false, ThrowOnUnmappableChar = true)]
-        public static extern int RegSetValueEx(RegistryHandle hKey, string LpValueName, int reserved, RegistryValueKind dwType, byte[] data, int dataCount);
+        public static extern int RegSetValueEx(RegistryHandle hKey, string lpValueName, int reserved, RegistryValueKind dwType, byte[] data, int dataCount);
 
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, BestFitMapping = false, ThrowOnUnmappableChar = true)]
         public static extern int RegCreateKeyEx(RegistryHandle hKey, string subKey, uint ulOptions, string lpClass, int dwOptions, RegistryAccess samDesired, IntPtr lpSecurityAttributes, out RegistryHandle hkResult, out int lpDwDisposition);

@@ -252,7 +252,7 @@ namespace Obrotro.GroupPolicy.Accessors
             internal string FullPath()
             {
                 // Uses the session of the current process.
-                return FullPath(System.Diagnostics.Process.GetCurrentProcess().SessionId);
+                return FullPath(Process.GetCurrentProcess().SessionId);
             }
 
             /// <summary>
@@ -342,8 +342,8 @@ namespace Obrotro.GroupPolicy.Accessors
             /// <summary>
             /// Zero means the lock for that phase is not held.
             /// </summary>
-            nint userHandle = IntPtr.Zero;
-            nint machineHandle = IntPtr.Zero;
+            IntPtr userHandle = IntPtr.Zero;
+            IntPtr machineHandle = IntPtr.Zero;
 
             public PolicyLock(params PolicySettingsBase.Phase[] phases)
             {
@@ -365,7 +365,7 @@ namespace Obrotro.GroupPolicy.Accessors
                     if (userHandle == IntPtr.Zero)
                     {
                         Tracer.Accessors.Error("Failed to acquire user policy lock", Marshal.GetLastWin32Error());
-                        throw new System.Runtime.InteropServices.COMException("Failed to acquire user policy lock", Marshal.GetLastWin32Error());
+                        throw new COMException("Failed to acquire user policy lock", Marshal.GetLastWin32Error());
                     }
                 }
 
@@ -382,7 +382,7 @@ namespace Obrotro.GroupPolicy.Accessors
                         // No caller gets this object to dispose, so the user section taken above
                         // is released here.
                         Dispose();
-                        throw new System.Runtime.InteropServices.COMException("Failed to acquire machine policy lock", error);
+                        throw new COMException("Failed to acquire machine policy lock", error);
                     }
                 }
 
@@ -521,13 +521,13 @@ namespace Obrotro.GroupPolicy.Accessors
                 return;
             }
 
-            PolicyLock userlock = null;
+            PolicyLock policyLock = null;
             try
             {
                 if (Locking == LockSetting.Yes)
                 {
                     // One lock over every phase is held for the whole reread.
-                    userlock = new PolicyLock(_phases.ToArray());
+                    policyLock = new PolicyLock(_phases.ToArray());
                 }
                 if (_phases.Contains(Phase.Machine))
                 {
@@ -543,9 +543,9 @@ namespace Obrotro.GroupPolicy.Accessors
             }
             finally
             {
-                if (userlock != null)
+                if (policyLock != null)
                 {
-                    userlock.Dispose();
+                    policyLock.Dispose();
                 }
             }
         }
@@ -687,14 +687,14 @@ namespace Obrotro.GroupPolicy.Accessors
             // An unknown name throws KeyNotFoundException here, outside the try, so SuppressErrors
             // does not apply to it.
             PolicySettingAttribute attr = _attributes[name];
-            PolicyLock userlock = null;
+            PolicyLock policyLock = null;
             try
             {
                 if (Locking == LockSetting.Yes)
                 {
                     // PolicyLock takes only User and Machine locks, so a Session-phase setting is
                     // read without any lock.
-                    userlock = new PolicyLock(attr.Phase);
+                    policyLock = new PolicyLock(attr.Phase);
                 }
                 T value = ReadFromRegistry<T>(name, attr, out policyResult);
                 if (Caching == CacheSetting.Yes)
@@ -721,9 +721,9 @@ namespace Obrotro.GroupPolicy.Accessors
             }
             finally
             {
-                if (userlock != null)
+                if (policyLock != null)
                 {
-                    userlock.Dispose();
+                    policyLock.Dispose();
                 }
             }
         }
@@ -831,7 +831,7 @@ namespace Obrotro.GroupPolicy.Accessors
         private void PreloadSettings()
         {
             PolicyResult result = PolicyResult.Cache;
-            PolicyLock userlock = null;
+            PolicyLock policyLock = null;
             try
             {
                 // Only Preload reads everything up front; the other modes read on demand.
@@ -842,7 +842,7 @@ namespace Obrotro.GroupPolicy.Accessors
 
                 if (Locking == LockSetting.Yes)
                 {
-                    userlock = new PolicyLock(_phases.ToArray());
+                    policyLock = new PolicyLock(_phases.ToArray());
                 }
 
                 foreach (string name in DefaultSettings.Keys)
@@ -867,9 +867,9 @@ namespace Obrotro.GroupPolicy.Accessors
                 }
                 finally
                 {
-                    if (userlock != null)
+                    if (policyLock != null)
                     {
-                        userlock.Dispose();
+                        policyLock.Dispose();
                     }
                 }
             }
@@ -893,7 +893,7 @@ namespace Obrotro.GroupPolicy.Accessors
             if (hKey == null || hKey.IsInvalid)
             {
                 // Session no longer exists
-                throw new System.ArgumentException(@"Could not open key Software\Obrotro\Ica\Session\CtxSessions", "sessionKey");
+                throw new ArgumentException(@"Could not open key Software\Obrotro\Ica\Session\CtxSessions", "sessionKey");
             }
 
             using (hKey)
@@ -911,8 +911,7 @@ namespace Obrotro.GroupPolicy.Accessors
                     throw new ArgumentException("Could not find value " + sessionKey.ToString("B"), "sessionKey");
                 }
 
-                int hResult = BitConverter.ToInt32(pbData, 0);
-                return hResult;
+                return BitConverter.ToInt32(pbData, 0);
             }
         }
 
@@ -991,7 +990,7 @@ namespace Obrotro.GroupPolicy.Accessors
         {
             policyResult = PolicyResult.Cache;
             // With no explicit session, the current process's session is used.
-            return attr.ReadFromRegistry<T>(DefaultSettings.Get<T>(name), ExplicitSession.GetValueOrDefault(System.Diagnostics.Process.GetCurrentProcess().SessionId),out policyResult);
+            return attr.ReadFromRegistry<T>(DefaultSettings.Get<T>(name), ExplicitSession.GetValueOrDefault(Process.GetCurrentProcess().SessionId),out policyResult);
         }
 
         /// <summary>
@@ -1054,7 +1053,7 @@ namespace Obrotro.GroupPolicy.Accessors
                                 break;
                             }
 
-                            PolicyLock userlock = null;
+                            PolicyLock policyLock = null;
                             try
                             {
                                 // The machine event is added to the list first, so index 0 is the
@@ -1064,7 +1063,7 @@ namespace Obrotro.GroupPolicy.Accessors
                                 if (Locking == LockSetting.Yes)
                                 {
                                     // Only the phase whose key changed is locked.
-                                    userlock = new PolicyLock(machinePolicy ? Phase.Machine : Phase.User );
+                                    policyLock = new PolicyLock(machinePolicy ? Phase.Machine : Phase.User );
                                 }
 
                                 RereadSettings(machinePolicy);
@@ -1091,9 +1090,9 @@ namespace Obrotro.GroupPolicy.Accessors
                             }
                             finally
                             {
-                                if (userlock != null)
+                                if (policyLock != null)
                                 {
-                                    userlock.Dispose();
+                                    policyLock.Dispose();
                                 }
                             }
                         }
@@ -1130,7 +1129,7 @@ namespace Obrotro.GroupPolicy.Accessors
         private RegistryHandle WaitUntilEventsKeyExists(Phase phase)
         {
             // first, wait for the event key to be created
-            string path = (phase == Phase.Machine) ? @"Software\Policies\Obrotro\Events" : @"Software\Policies\Obrotro\" + (ExplicitSession.GetValueOrDefault(System.Diagnostics.Process.GetCurrentProcess().SessionId)) + @"\Events";
+            string path = (phase == Phase.Machine) ? @"Software\Policies\Obrotro\Events" : @"Software\Policies\Obrotro\" + (ExplicitSession.GetValueOrDefault(Process.GetCurrentProcess().SessionId)) + @"\Events";
             while (!_disposed)
             {
                 RegistryHandle key;
@@ -1162,7 +1161,7 @@ namespace Obrotro.GroupPolicy.Accessors
             var notify = new EventWaitHandle(false, EventResetMode.AutoReset);
             // Watches the values of this key only, not its subkeys. The call returns at once and
             // sets the event on the next change.
-            long result = NativeMethods.RegNotifyChangeKeyValue(
+            int result = NativeMethods.RegNotifyChangeKeyValue(
                 hKey,
                 false,
                 NotifyFilter.ChangeLastSet,
@@ -1170,8 +1169,8 @@ namespace Obrotro.GroupPolicy.Accessors
                 true);
             if (result != NativeMethods.SUCCESS)
             {
-                Tracer.Accessors.Error("Failed to register for policy updates {0}", (int)result);
-                throw new COMException("Failed to register for policy updates", (int)result);
+                Tracer.Accessors.Error("Failed to register for policy updates {0}", result);
+                throw new COMException("Failed to register for policy updates", result);
             }
 
             return notify;

@@ -318,7 +318,7 @@ namespace Obrotro.GroupPolicy.Accessors
             // Creates the parent key if missing. Only SetValue access is needed to write the
             // record.
             var rv = NativeMethods.RegCreateKeyEx(RegistryHandle.LocalMachine, g_ctxSessionKey, 0, null, 0, RegistryAccess.SetValue | RegistryAccess.Wow64_64Key, IntPtr.Zero, out var hKey, out var _);
-            if (rv != 0 || hKey.IsInvalid)
+            if (rv != ERROR_SUCCESS || hKey.IsInvalid)
                 throw new IOException("RegCreateKeyEx error: " + rv);
             try
             {
@@ -328,7 +328,7 @@ namespace Obrotro.GroupPolicy.Accessors
                 // Format "B" writes the GUID in lowercase hex with hyphens inside braces.
                 // DeleteSessionKey must use the same format.
                 rv = NativeMethods.RegSetValueEx(hKey, sessionKey.ToString("B"), 0, RegistryValueKind.DWord, data, data.Length);
-                if (rv != 0)
+                if (rv != ERROR_SUCCESS)
                     throw new IOException("RegSetValueEx error: " + rv);
             }
             finally
@@ -356,15 +356,15 @@ namespace Obrotro.GroupPolicy.Accessors
             {
                 rv = NativeMethods.RegDeleteValue(hKey, sessionKey.ToString("B"));
                 // A failed delete, including a value that does not exist, is ignored.
-                if (rv != 0)
+                if (rv != ERROR_SUCCESS)
                     return;
             }
         }
 
         private static void CheckResult(int result)
         {
-            // 5 is ERROR_ACCESS_DENIED. Other codes do not throw here.
-            if (result == 5)
+            // Other codes do not throw here.
+            if (result == NativeMethods.ERROR_ACCESS_DENIED)
                 throw new UnauthorizedAccessException();
         }
         #endregion
@@ -401,7 +401,7 @@ namespace Obrotro.GroupPolicy.Accessors
             // Creates every missing key on the path, so writing never fails just because the key
             // is new.
             var rv = NativeMethods.RegCreateKeyEx(RegistryHandle.LocalMachine, keyPath, 0, null, 0, RegistryAccess.SetValue | RegistryAccess.Wow64_64Key, IntPtr.Zero, out var hKey, out var _);
-            if (rv != 0 || hKey.IsInvalid)
+            if (rv != ERROR_SUCCESS || hKey.IsInvalid)
                 throw new IOException("RegCreateKeyEx error: " + rv);
             RegistryValueKind type;
             byte[] data;
@@ -422,7 +422,7 @@ namespace Obrotro.GroupPolicy.Accessors
                     // REG_MULTI_SZ ends each string with NUL and closes the list with one more.
                     // Example: {"a","b"} becomes "a\0b\0\0", which is 10 bytes. An empty list
                     // becomes "\0\0", which is 4 bytes.
-                    data = Encoding.Unicode.GetBytes((string.Join("\0", ((IEnumerable<string>)value).ToArray()) + "\0\0"));
+                    data = Encoding.Unicode.GetBytes(string.Join("\0", ((IEnumerable<string>)value).ToArray()) + "\0\0");
                 }
                 else if (prop.PropertyType == typeof(bool))
                 {
@@ -438,7 +438,7 @@ namespace Obrotro.GroupPolicy.Accessors
                     data = BitConverter.GetBytes((int)value);
                 }
                 rv = NativeMethods.RegSetValueEx(hKey, valueName, 0, type, data, data.Length);
-                if (rv != 0)
+                if (rv != ERROR_SUCCESS)
                     throw new IOException("RegSetValueEx error: " + rv);
             }
             finally

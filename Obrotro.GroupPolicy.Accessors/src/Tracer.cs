@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Text;
 using System.Threading;
 using Obrotro.Diagnostics;
-using Obrotro.GroupPolicy.Accessors;
 
 namespace Obrotro.GroupPolicy.Accessors
 {
@@ -247,11 +246,11 @@ namespace Obrotro.GroupPolicy.Accessors
             /// and an exit makes it shallower by one. Example: level 2 gives four spaces. The level
             /// is never allowed below zero.
             /// </summary>
-            private static string Indent(bool indent)
+            private static string Indent(bool entry)
             {
                 var sb = new StringBuilder(s_indentLevel * INDENT_SIZE);
                 sb.Append(' ', s_indentLevel * INDENT_SIZE);
-                s_indentLevel += indent ? 1 : -1;
+                s_indentLevel += entry ? 1 : -1;
                 if (s_indentLevel < 0)
                     s_indentLevel = 0;
                 return sb.ToString();
