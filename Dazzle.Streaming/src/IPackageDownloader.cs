@@ -12,6 +12,6 @@ namespace Dazzle.Streaming
         void Refresh(bool foreground);
 
         void Register(IGlobalState state);
-        void DbDump(XmlElement e, string options);
+        void DbDump(XmlElement element, string options);
     }
 }

@@ -6,22 +6,22 @@ namespace Dazzle.Streaming
     {
         public static IPackageDownloader New_PackageDownloader()
         {
-            IPackageDownloader ans;
+            IPackageDownloader downloader;
 
             try
             {
                 // Unknown names give a null type; that, a throwing constructor or a failed cast
                 // all fall back below.
                 Type type = Type.GetType(Dazzle.Config.PackageDownloaderClass);
-                ans = (IPackageDownloader)(Activator.CreateInstance(type));
+                downloader = (IPackageDownloader)Activator.CreateInstance(type);
             }
             catch (Exception)
             {
                 // default to BeldariaDeployDownloader
-                ans = new BeldariaDeployDownloader();
+                downloader = new BeldariaDeployDownloader();
             }
 
-            return ans;
+            return downloader;
         }
     }
 }
