@@ -1,10 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using System.Security;
-
-using System.Security.Permissions;
-using System.Security.Principal;
-
 
 namespace Obrotro.DeliveryServices.Admin
 {
@@ -21,11 +16,10 @@ namespace Obrotro.DeliveryServices.Admin
         public static unsafe void CopyConstruct(StatusInserter* destination, StatusInserter* source)
         {
             IntPtr sourcePointer = new IntPtr(source->handle);
-            IntPtr copyPointer;
             GCHandle sourceHandle = GCHandle.FromIntPtr(sourcePointer);
             // A fresh handle to the same target, so source and destination are each freed
             // independently by their own Destroy.
-            copyPointer = GCHandle.ToIntPtr(GCHandle.Alloc(sourceHandle.Target));
+            IntPtr copyPointer = GCHandle.ToIntPtr(GCHandle.Alloc(sourceHandle.Target));
             destination->handle = copyPointer.ToInt32();
         }
 

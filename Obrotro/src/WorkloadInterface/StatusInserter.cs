@@ -10,20 +10,20 @@ namespace WorkloadInterface
         {
             // The four-byte slot stores a GCHandle value, which is converted back to a handle
             // here.
-            IntPtr intPtr = new IntPtr(*(int*)source);
-            GCHandle gCHandle = (GCHandle)intPtr;
+            IntPtr pointer = new IntPtr(*(int*)source);
+            GCHandle sourceHandle = (GCHandle)pointer;
             // A new handle to the same object lets the source and target slots each be destroyed
             // on their own.
-            intPtr = (IntPtr)GCHandle.Alloc(gCHandle.Target);
-            *(int*)target = (int)intPtr.ToPointer();
+            pointer = (IntPtr)GCHandle.Alloc(sourceHandle.Target);
+            *(int*)target = (int)pointer.ToPointer();
         }
 
         public static unsafe void Destroy(StatusInserter* target)
         {
-            IntPtr intPtr = new IntPtr(*(int*)target);
-            GCHandle gCHandle = (GCHandle)intPtr;
+            IntPtr pointer = new IntPtr(*(int*)target);
+            GCHandle handle = (GCHandle)pointer;
             // The target slot is zeroed after the free.
-            gCHandle.Free();
+            handle.Free();
             *(int*)target = 0;
         }
     }
