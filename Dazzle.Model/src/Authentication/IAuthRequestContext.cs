@@ -12,7 +12,7 @@ namespace Dazzle.Model.Authentication
     {
         string[] GetHeaders();
         string GetTranslatedUrl();
-        void SetReferenceUrl(string referenceurl);
+        void SetReferenceUrl(string referenceUrl);
         AuthenticationResult Prepare();
         /// <summary>
         /// Takes the response status and headers as separate arguments.

@@ -1,8 +1,5 @@
 namespace Dazzle.Model
 {
-	using System.Net.Sockets;
-	
-	
 	static public class FMD
 	{
 		#region V3 elements

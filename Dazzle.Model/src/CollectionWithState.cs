@@ -31,21 +31,21 @@ namespace Dazzle.Model
         PropertyChangedEventHandler m_propertyChanged;
 		public event PropertyChangedEventHandler PropertyChanged {
             add {
-                PropertyChangedEventHandler p1, p2 = m_propertyChanged;
+                PropertyChangedEventHandler last, current = m_propertyChanged;
                 do {
-                    p1 = p2;
+                    last = current;
                     // Stores the combined delegate only if no other thread replaced the field
                     // since it was read; otherwise retries, so concurrent subscriptions are never
                     // lost.
-                    p2 = Interlocked.CompareExchange(ref m_propertyChanged, p1 + value, p1);
-                } while (p2 != p1);
+                    current = Interlocked.CompareExchange(ref m_propertyChanged, last + value, last);
+                } while (current != last);
             }
             remove {
-                PropertyChangedEventHandler p1, p2 = m_propertyChanged;
+                PropertyChangedEventHandler last, current = m_propertyChanged;
                 do {
-                    p1 = p2;
-                    p2 = Interlocked.CompareExchange(ref m_propertyChanged, p1 - value, p1);
-                } while (p2 != p1);
+                    last = current;
+                    current = Interlocked.CompareExchange(ref m_propertyChanged, last - value, last);
+                } while (current != last);
             }
         }
 
