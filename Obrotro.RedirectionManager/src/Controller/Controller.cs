@@ -38,17 +38,17 @@ namespace Obrotro.RedirectionManager.Controller
             protected readonly int sessionId;
             protected readonly ManagerCategory type;
 
-            public ManagerKey(int id, ManagerCategory ty)
+            public ManagerKey(int sessionUniqueId, ManagerCategory category)
             {
-                sessionId = id;
-                type = ty;
+                sessionId = sessionUniqueId;
+                type = category;
             }
             public class EqualityComparer : IEqualityComparer<ManagerKey>
             {
                 public bool Equals(ManagerKey lvalue, ManagerKey rvalue)
                 {
                     return (lvalue.sessionId.Equals(rvalue.sessionId)
-                        && ((Int32)lvalue.type).Equals((Int32)rvalue.type));
+                        && lvalue.type == rvalue.type);
                 }
 
                 public int GetHashCode(ManagerKey value)
@@ -116,49 +116,49 @@ namespace Obrotro.RedirectionManager.Controller
             {
                 if (this.Managers != null)
                 {
-                    Win32WindowHandle parenthWnd = null;
+                    Win32WindowHandle parentWindow = null;
                     if (-1 == sessionUniqueId)
                     {
-                        parenthWnd = Parent;
+                        parentWindow = Parent;
                     }
                     else if (callbackToUI != null && ((InteropCallback)callbackToUI).GetSessionMainWindow != null)
                     {
-                        parenthWnd = new Win32WindowHandle(
+                        parentWindow = new Win32WindowHandle(
                             new IntPtr(((InteropCallback)callbackToUI).GetSessionMainWindow(sessionUniqueId)));
                     }
-                    if (parenthWnd == null)
+                    if (parentWindow == null)
                     {
-                        parenthWnd = new Win32WindowHandle(UnsafeNativeMethods.GetDesktopWindow());
+                        parentWindow = new Win32WindowHandle(UnsafeNativeMethods.GetDesktopWindow());
                     }
 
                     switch (type)
                     {
                         case ManagerCategory.USB:
-                            manager = new Manager.Usb.UsbManager(sessionUniqueId, (InteropCallback)callbackToUI, parenthWnd);
+                            manager = new Manager.Usb.UsbManager(sessionUniqueId, (InteropCallback)callbackToUI, parentWindow);
                             break;
 
                         case ManagerCategory.Flash:
-                            manager = new Manager.Flash.FlashManager(sessionUniqueId, (InteropCallback)callbackToUI, parenthWnd);
+                            manager = new Manager.Flash.FlashManager(sessionUniqueId, (InteropCallback)callbackToUI, parentWindow);
                             break;
 
                         case ManagerCategory.Display:
-                            manager = new Manager.Display.DisplayManager(sessionUniqueId, (InteropCallback)callbackToUI, parenthWnd);
+                            manager = new Manager.Display.DisplayManager(sessionUniqueId, (InteropCallback)callbackToUI, parentWindow);
                             break;
 
                         case ManagerCategory.WC:
-                            manager = new Manager.WC.WCManager(sessionUniqueId, (InteropCallback)callbackToUI, parenthWnd);
+                            manager = new Manager.WC.WCManager(sessionUniqueId, (InteropCallback)callbackToUI, parentWindow);
                             break;
 
                         case ManagerCategory.FileAccess:
-                            manager = new Manager.Security.FileAccessManager(sessionUniqueId, (InteropCallback)callbackToUI, parenthWnd);
+                            manager = new Manager.Security.FileAccessManager(sessionUniqueId, (InteropCallback)callbackToUI, parentWindow);
                             break;
 
                         case ManagerCategory.AudioAccess:
-                            manager = new Manager.Security.AudioAccessManager(sessionUniqueId, (InteropCallback)callbackToUI, parenthWnd);
+                            manager = new Manager.Security.AudioAccessManager(sessionUniqueId, (InteropCallback)callbackToUI, parentWindow);
                             break;
 
                         case ManagerCategory.TWAINAccess:
-                            manager = new Manager.Security.TWAINAccessManager(sessionUniqueId, (InteropCallback)callbackToUI, parenthWnd);
+                            manager = new Manager.Security.TWAINAccessManager(sessionUniqueId, (InteropCallback)callbackToUI, parentWindow);
                             break;
                     }
 
@@ -233,7 +233,7 @@ namespace Obrotro.RedirectionManager.Controller
         public IManager GetManager(int sessionUniqueId, ManagerCategory type)
         {
             ManagerKey managerKey = new ManagerKey(sessionUniqueId, type);
-            IManager reqManager = null;
+            IManager manager = null;
 
             lock (managerLock)
             {
@@ -241,13 +241,13 @@ namespace Obrotro.RedirectionManager.Controller
                 {
                     try
                     {
-                        reqManager = this.Managers[managerKey].ManagerObject;
+                        manager = this.Managers[managerKey].ManagerObject;
                     }
                     catch (KeyNotFoundException)
                     { }
                 }
             }
-            return reqManager;
+            return manager;
         }
     }
 }

@@ -39,11 +39,11 @@ namespace Obrotro.RedirectionManager.Manager.Common
         /// </summary>
         private int bytesRead;
 
-        private FileStream pipeFStream;
+        private FileStream pipeStream;
 
         private SafeFileHandle pipeHandle;
 
-        private global::Obrotro.RedirectionManager.Manager.Common.Win32WindowHandle parentHandle;
+        private Win32WindowHandle parentHandle;
 
         private InteropCallback interopCallbacks;
 
@@ -74,15 +74,15 @@ namespace Obrotro.RedirectionManager.Manager.Common
         [SecurityPermission(SecurityAction.InheritanceDemand, UnmanagedCode = true),
              SecurityPermission(SecurityAction.LinkDemand, UnmanagedCode = true)]
         protected RedirectionManagerBase(
-            int SessionId,
+            int sessionUniqueId,
             InteropCallback callbacks,
-            String chName,
+            String channelName,
             Win32WindowHandle parent,
             bool singleton)
         {
-            this.sessionId = SessionId;
+            this.sessionId = sessionUniqueId;
             this.interopCallbacks = callbacks;
-            this.channelName = chName;
+            this.channelName = channelName;
             this.parentHandle = parent;
 
             readAsyncCallback = new AsyncCallback(this.OnCompletedRead);
@@ -90,23 +90,23 @@ namespace Obrotro.RedirectionManager.Manager.Common
 
             if (singleton)
             {
-                String spawnedMutexName = @"Global\ObrotroRedirectionManager-";
+                String runningEventName = @"Global\ObrotroRedirectionManager-";
 
-                IntPtr appnetMainWindow = IntPtr.Zero;
+                IntPtr sessionMainWindow = IntPtr.Zero;
                 if (Callbacks != null && Callbacks.GetSessionMainWindow != null)
                 {
-                    appnetMainWindow = new IntPtr(Callbacks.GetSessionMainWindow(sessionId));
+                    sessionMainWindow = new IntPtr(Callbacks.GetSessionMainWindow(sessionId));
                 }
 
-                if (IntPtr.Zero != appnetMainWindow)
+                if (IntPtr.Zero != sessionMainWindow)
                 {
-                    spawnedMutexName += (appnetMainWindow.ToString() + "-" + channelName.Trim());
+                    runningEventName += (sessionMainWindow.ToString() + "-" + channelName.Trim());
                     try
                     {
                         evtHandleSessionRedirManagerRunning = new EventWaitHandle(
                         false,
                         EventResetMode.ManualReset,
-                        spawnedMutexName,
+                        runningEventName,
                         out evtCreatedNew);
                         this.KeepAlive = evtCreatedNew;
                     }
@@ -135,7 +135,7 @@ namespace Obrotro.RedirectionManager.Manager.Common
             get { return this.interopCallbacks; }
         }
 
-        public global::Obrotro.RedirectionManager.Manager.Common.Win32WindowHandle Parent
+        public Win32WindowHandle Parent
         {
             get
             {
@@ -225,7 +225,7 @@ namespace Obrotro.RedirectionManager.Manager.Common
                         if (KeepAlive &&
                             Callbacks.CreateChannelComms.Invoke(SessionId, channelName, pipename))
                         {
-                            pipeFStream = new FileStream(pipeHandle, FileAccess.ReadWrite, 1024, true);
+                            pipeStream = new FileStream(pipeHandle, FileAccess.ReadWrite, 1024, true);
                             PipeStateChange(true);
                             ReceiveLoop();
                             PipeStateChange(false);
@@ -301,7 +301,7 @@ namespace Obrotro.RedirectionManager.Manager.Common
         {
             try
             {
-                bytesRead = pipeFStream.EndRead(asyncResult);
+                bytesRead = pipeStream.EndRead(asyncResult);
             }
             catch
             {
@@ -309,7 +309,7 @@ namespace Obrotro.RedirectionManager.Manager.Common
             }
             lock (asyncResult.AsyncState)
             {
-                System.Threading.Monitor.Pulse(asyncResult.AsyncState);
+                Monitor.Pulse(asyncResult.AsyncState);
             }
         }
 
@@ -317,7 +317,7 @@ namespace Obrotro.RedirectionManager.Manager.Common
         {
             try
             {
-                pipeFStream.EndWrite(asyncResult);
+                pipeStream.EndWrite(asyncResult);
             }
             catch
             {
@@ -343,8 +343,8 @@ namespace Obrotro.RedirectionManager.Manager.Common
                         while (offset < count)
                         {
                             bytesRead = 0;
-                            pipeFStream.BeginRead(data, offset, count - offset, readAsyncCallback, readLock);
-                            System.Threading.Monitor.Wait(readLock);
+                            pipeStream.BeginRead(data, offset, count - offset, readAsyncCallback, readLock);
+                            Monitor.Wait(readLock);
                             if (bytesRead == 0)
                             {
                                 PipeStateChange(false);
@@ -373,8 +373,8 @@ namespace Obrotro.RedirectionManager.Manager.Common
             {
                 if (!pipeHandle.IsClosed)
                 {
-                    byte[] byteData = System.Text.Encoding.UTF8.GetBytes(data);
-                    pipeFStream.BeginWrite(byteData, 0, byteData.Length, writeAsyncCallback, null);
+                    byte[] byteData = Encoding.UTF8.GetBytes(data);
+                    pipeStream.BeginWrite(byteData, 0, byteData.Length, writeAsyncCallback, null);
                 }
                 else
                 {
@@ -396,7 +396,7 @@ namespace Obrotro.RedirectionManager.Manager.Common
             if (KeepAlive)
             {
                 string header = "<Size>0x" + data.Length.ToString("X8", System.Globalization.NumberFormatInfo.InvariantInfo) + "</Size>";
-                WriteAsync(header + System.Text.Encoding.UTF8.GetString(data));
+                WriteAsync(header + Encoding.UTF8.GetString(data));
             }
         }
 
@@ -407,11 +407,11 @@ namespace Obrotro.RedirectionManager.Manager.Common
         public virtual void Stop()
         {
             // Ensures all existing threads are stopped.
-            if (this.pipeFStream != null)
+            if (this.pipeStream != null)
             {
                 try
                 {
-                    this.pipeFStream.Close();
+                    this.pipeStream.Close();
                 }
                 catch (Exception)
                 {
@@ -493,9 +493,9 @@ namespace Obrotro.RedirectionManager.Manager.Common
         #region IDisposable Members
         protected virtual void Dispose(bool disposing)
         {
-            if (pipeFStream != null)
+            if (pipeStream != null)
             {
-                pipeFStream.Dispose();
+                pipeStream.Dispose();
             }
             if (evtHandleSessionRedirManagerRunning != null)
             {

@@ -20,12 +20,12 @@ namespace Obrotro.RedirectionManager.Manager.Common
 
         internal static SafeFileHandle CreateVCPipe(String pipename)
         {
-            String PipeSD = @"O:" + WindowsIdentity.GetCurrent().User.ToString();
+            String pipeSecurityDescriptor = @"O:" + WindowsIdentity.GetCurrent().User.ToString();
             // The group is the current process primary group
-            PipeSD += @"G:" + GetPrimaryGroupSIDString();
-            PipeSD += @"D:P(A;NP;GRGW;;;" + WindowsIdentity.GetCurrent().User.ToString() + ")";
+            pipeSecurityDescriptor += @"G:" + GetPrimaryGroupSIDString();
+            pipeSecurityDescriptor += @"D:P(A;NP;GRGW;;;" + WindowsIdentity.GetCurrent().User.ToString() + ")";
 
-            RawSecurityDescriptor sd = new RawSecurityDescriptor(PipeSD);
+            RawSecurityDescriptor sd = new RawSecurityDescriptor(pipeSecurityDescriptor);
             UnsafeNativeMethods.SECURITY_ATTRIBUTES secAttrs = new UnsafeNativeMethods.SECURITY_ATTRIBUTES();
             secAttrs.nLength = Marshal.SizeOf(typeof(UnsafeNativeMethods.SECURITY_ATTRIBUTES));
             secAttrs.bInheritHandle = 0;
@@ -34,7 +34,7 @@ namespace Obrotro.RedirectionManager.Manager.Common
             secAttrs.lpSecurityDescriptor = Marshal.AllocHGlobal(binaryForm.Length);
             Marshal.Copy(binaryForm, 0, secAttrs.lpSecurityDescriptor, binaryForm.Length);
 
-            SafeFileHandle h = UnsafeNativeMethods.CreateNamedPipe(
+            SafeFileHandle pipeHandle = UnsafeNativeMethods.CreateNamedPipe(
                         pipename,             // pipe name
                         PIPE_ACCESS_DUPLEX |  // read/write access
                         FILE_FLAG_OVERLAPPED, // overlapped mode
@@ -52,16 +52,16 @@ namespace Obrotro.RedirectionManager.Manager.Common
             // but in this case we have an IntPtr pointing to a buffer instead of a structure 
             secAttrs.lpSecurityDescriptor = IntPtr.Zero;
 
-            return h;
+            return pipeHandle;
         }
 
-        internal static void ClosePipe(SafeFileHandle fHandle)
+        internal static void ClosePipe(SafeFileHandle pipeHandle)
         {
-            if (!fHandle.IsInvalid && !fHandle.IsClosed)
+            if (!pipeHandle.IsInvalid && !pipeHandle.IsClosed)
             {
-                UnsafeNativeMethods.FlushFileBuffers(fHandle);
-                UnsafeNativeMethods.DisconnectNamedPipe(fHandle);
-                fHandle.Close();
+                UnsafeNativeMethods.FlushFileBuffers(pipeHandle);
+                UnsafeNativeMethods.DisconnectNamedPipe(pipeHandle);
+                pipeHandle.Close();
             }
         }
 
@@ -70,19 +70,19 @@ namespace Obrotro.RedirectionManager.Manager.Common
             String primaryGroupSid = "";
 
             UInt32 size;
-            SafeFileHandle h;
+            SafeFileHandle tokenHandle;
 
-            Process p = Process.GetCurrentProcess();
-            UInt32 ret = UnsafeNativeMethods.OpenProcessToken(p.Handle, (UInt32)TOKEN_ACCESS.TOKEN_QUERY, out h);
-            p.Dispose();
+            Process process = Process.GetCurrentProcess();
+            UInt32 ret = UnsafeNativeMethods.OpenProcessToken(process.Handle, (UInt32)TOKEN_ACCESS.TOKEN_QUERY, out tokenHandle);
+            process.Dispose();
             if (ret != 0)
             {
                 // Determine size
-                ret = UnsafeNativeMethods.GetTokenInformation(h, (UInt32)TOKEN_INFORMATION_CLASS.TokenPrimaryGroup, IntPtr.Zero, 0, out size);
+                ret = UnsafeNativeMethods.GetTokenInformation(tokenHandle, (UInt32)TOKEN_INFORMATION_CLASS.TokenPrimaryGroup, IntPtr.Zero, 0, out size);
                 if (size > 0)
                 {
                     IntPtr ptr = Marshal.AllocHGlobal((int)size);
-                    ret = UnsafeNativeMethods.GetTokenInformation(h, (UInt32)TOKEN_INFORMATION_CLASS.TokenPrimaryGroup, ptr, size, out size);
+                    ret = UnsafeNativeMethods.GetTokenInformation(tokenHandle, (UInt32)TOKEN_INFORMATION_CLASS.TokenPrimaryGroup, ptr, size, out size);
                     if (ret != 0)
                     {
                         TOKEN_PRIMARY_GROUP primaryGroup = (TOKEN_PRIMARY_GROUP)Marshal.PtrToStructure(ptr, typeof(TOKEN_PRIMARY_GROUP));
@@ -95,7 +95,7 @@ namespace Obrotro.RedirectionManager.Manager.Common
                     }
                     Marshal.FreeHGlobal(ptr);
                 }
-                h.Close();
+                tokenHandle.Close();
             }
             return primaryGroupSid;
         }

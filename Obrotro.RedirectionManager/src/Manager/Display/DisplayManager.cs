@@ -41,8 +41,8 @@ namespace Obrotro.RedirectionManager.Manager.Display
         public void RegisterCallback(SettingsCallbackFunction code,
                                      IntPtr ptrNativeFunction)
         {
-            Type t = code == SettingsCallbackFunction.Get ? typeof(Delegate_for_RetrieveSettings) : typeof(Delegate_for_StoreSettings);
-            RegisterCallback(code, Marshal.GetDelegateForFunctionPointer(ptrNativeFunction, t));
+            Type type = code == SettingsCallbackFunction.Get ? typeof(Delegate_for_RetrieveSettings) : typeof(Delegate_for_StoreSettings);
+            RegisterCallback(code, Marshal.GetDelegateForFunctionPointer(ptrNativeFunction, type));
         }
 
         /// <summary>

@@ -3,6 +3,8 @@ using System.Text;
 using System.Threading;
 using System.Xml;
 using System.IO;
+using System.Runtime.InteropServices;
+using System.Security.Permissions;
 using Obrotro.RedirectionManager.COM;
 using Obrotro.RedirectionManager.Manager.Common;
 
@@ -12,9 +14,9 @@ namespace Obrotro.RedirectionManager.Manager.Flash
     /// COM-visible wrapper over a FlashSettingsData value; every property reads or writes the copy
     /// held in _data.
     /// </summary>
-    [System.Runtime.InteropServices.Guid("df3e2f2d-6863-4dcb-a174-3c0b2090c420")]
-    [System.Runtime.InteropServices.ComVisible(true)]
-    [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
+    [Guid("df3e2f2d-6863-4dcb-a174-3c0b2090c420")]
+    [ComVisible(true)]
+    [ClassInterface(ClassInterfaceType.None)]
     public class FlashSettings : IFlashSettings
     {
         private FlashSettingsData _data;
@@ -66,9 +68,9 @@ namespace Obrotro.RedirectionManager.Manager.Flash
         #endregion
     }
 
-    [System.Runtime.InteropServices.ComVisible(true)]
-    [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
-    [System.Runtime.InteropServices.Guid("6f27ea93-40eb-4ac4-9332-fa6c2e46a680")]
+    [ComVisible(true)]
+    [ClassInterface(ClassInterfaceType.None)]
+    [Guid("6f27ea93-40eb-4ac4-9332-fa6c2e46a680")]
     public sealed class FlashManager :
         RedirectionManagerBase, IFlashManager
     {
@@ -77,7 +79,7 @@ namespace Obrotro.RedirectionManager.Manager.Flash
         // ---------------------------------------------
         // .ctor - no state for this manager currently
         // ---------------------------------------------
-        [System.Security.Permissions.SecurityPermission(System.Security.Permissions.SecurityAction.LinkDemand, UnmanagedCode = true)]
+        [SecurityPermission(SecurityAction.LinkDemand, UnmanagedCode = true)]
         public FlashManager(Int32 sessionUniqueId,
                             InteropCallback callbacks,
                             Win32WindowHandle parent) :
@@ -93,10 +95,10 @@ namespace Obrotro.RedirectionManager.Manager.Flash
         protected override void ProcessData(Byte[] data)
         {
             // construct an xmlreader
-            MemoryStream ms = new MemoryStream(data);
+            MemoryStream stream = new MemoryStream(data);
             // The first Read lands on the root element, and its name selects how the message is
             // handled.
-            XmlReader reader = XmlReader.Create(ms);
+            XmlReader reader = XmlReader.Create(stream);
 
             // read the packet
             if (reader.Read())
@@ -164,7 +166,7 @@ namespace Obrotro.RedirectionManager.Manager.Flash
             }
 
             // close the reader
-            ms.Close();
+            stream.Close();
         }
 
         /// <summary>

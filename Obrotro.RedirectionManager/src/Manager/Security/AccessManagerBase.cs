@@ -45,8 +45,8 @@ namespace Obrotro.RedirectionManager.Manager.Security
         public void RegisterCallback(SettingsCallbackFunction code,
                                      IntPtr ptrNativeFunction)
         {
-            Type t = code == SettingsCallbackFunction.Get ? typeof(Delegate_for_RetrieveSettings) : typeof(Delegate_for_StoreSettings);
-            RegisterCallback(code, Marshal.GetDelegateForFunctionPointer(ptrNativeFunction, t));
+            Type type = code == SettingsCallbackFunction.Get ? typeof(Delegate_for_RetrieveSettings) : typeof(Delegate_for_StoreSettings);
+            RegisterCallback(code, Marshal.GetDelegateForFunctionPointer(ptrNativeFunction, type));
         }
 
         /// <summary>

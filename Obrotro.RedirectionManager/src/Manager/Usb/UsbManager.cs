@@ -49,7 +49,7 @@ namespace Obrotro.RedirectionManager.Manager.Usb
         /// The insertion UI registered through RegisterUSBInsertNotification. When it is null, an
         /// insertion is answered at once with the current list.
         /// </summary>
-        private IUsbInsertNotification uin;
+        private IUsbInsertNotification insertNotification;
         #endregion
 
         #region Constructors
@@ -75,19 +75,19 @@ namespace Obrotro.RedirectionManager.Manager.Usb
         {
             // The payload must be a single XML message. Only the first node read decides which
             // case handles it, and an unknown name is ignored.
-            MemoryStream ms = new MemoryStream(data);
-            XmlReader xr = XmlReader.Create(ms);
-            if (xr.Read())
+            MemoryStream stream = new MemoryStream(data);
+            XmlReader reader = XmlReader.Create(stream);
+            if (reader.Read())
             {
                 // read first element name
-                switch (xr.Name)
+                switch (reader.Name)
                 {
                     case "USBDriverStatus":
                         // The status text is the first node after the element. Any value other
                         // than "Ready" marks the manager inactive.
-                        if (xr.Read())
+                        if (reader.Read())
                         {
-                            isActive = xr.Value == "Ready";
+                            isActive = reader.Value == "Ready";
                             OnStatusActiveChanged();
                             if (!isActive)
                             {
@@ -103,55 +103,55 @@ namespace Obrotro.RedirectionManager.Manager.Usb
                                 break;
 
                             // find session start in updated list device list
-                            if (xr.MoveToAttribute("SessionStart"))
+                            if (reader.MoveToAttribute("SessionStart"))
                             {
                                 // The parsed flag stays local and has no effect on what follows.
-                                bool sessionStart = xr.Value == "true";
+                                bool sessionStart = reader.Value == "true";
                             }
 
                             // create a queue to store device list 
                             // data retrieved from XML string
-                            Queue<UsbDevice> retrivedDeviceQ = new Queue<UsbDevice>();
+                            Queue<UsbDevice> retrievedDevices = new Queue<UsbDevice>();
                             // find every "Item" element
 
-                            if (xr.ReadToFollowing("Item"))
+                            if (reader.ReadToFollowing("Item"))
                             {
                                 // Each Item needs DeviceName followed by DeviceID, in that order.
                                 // An Item missing either is skipped without error.
                                 do
                                 {
-                                    var recordRdr = xr.ReadSubtree();
-                                    if (recordRdr.ReadToFollowing("DeviceName"))
+                                    var itemReader = reader.ReadSubtree();
+                                    if (itemReader.ReadToFollowing("DeviceName"))
                                     {
                                         string deviceName =
-                                            recordRdr.ReadString();
+                                            itemReader.ReadString();
 
-                                        if (recordRdr.ReadToFollowing("DeviceID"))
+                                        if (itemReader.ReadToFollowing("DeviceID"))
                                         {
-                                            string devicesId =
-                                                recordRdr.ReadString();
+                                            string deviceId =
+                                                itemReader.ReadString();
 
                                             UsbDevice device = new UsbDevice();
                                             device.DisplayName = deviceName;
-                                            device.DeviceId = devicesId;
+                                            device.DeviceId = deviceId;
 
-                                            retrivedDeviceQ.Enqueue(device);
+                                            retrievedDevices.Enqueue(device);
                                         }
                                     }
                                     // Reads past the rest of the Item so the next ReadToFollowing
                                     // starts after it.
-                                    xr.ReadEndElement();
+                                    reader.ReadEndElement();
 
-                                } while (xr.ReadToFollowing("Item"));
+                                } while (reader.ReadToFollowing("Item"));
                             }
 
                             // This always replaces the earlier insert list, even with an empty
                             // array, which then shows no prompt.
                             InsertDeviceListData =
-                                new UsbDevice[retrivedDeviceQ.Count];
+                                new UsbDevice[retrievedDevices.Count];
 
                             for (int i = 0; i < InsertDeviceListData.Length; i++)
-                                InsertDeviceListData[i] = retrivedDeviceQ.Dequeue();
+                                InsertDeviceListData[i] = retrievedDevices.Dequeue();
 
                             // Waits for the session UI and then either prompts the user or answers
                             // the server at once. In the prompt case the UI is expected to call
@@ -181,81 +181,81 @@ namespace Obrotro.RedirectionManager.Manager.Usb
                             // across its request, cannot read DeviceListData until it is rebuilt.
                             lock (DeviceListLock)
                             {
-                                Queue<UsbDevice> q = new Queue<UsbDevice>();
+                                Queue<UsbDevice> devices = new Queue<UsbDevice>();
 
-                                if (xr.ReadToFollowing("Item"))
+                                if (reader.ReadToFollowing("Item"))
                                 {
                                     do
                                     {
-                                        var recordRdr = xr.ReadSubtree();
+                                        var itemReader = reader.ReadSubtree();
                                         // All nine child elements must appear in exactly this
                                         // order. If any one is missing, the whole Item is dropped.
-                                        if (recordRdr.ReadToFollowing("DeviceName"))
+                                        if (itemReader.ReadToFollowing("DeviceName"))
                                         {
                                             string deviceName =
-                                                recordRdr.ReadString();
+                                                itemReader.ReadString();
 
-                                            if (recordRdr.ReadToFollowing("DeviceID"))
+                                            if (itemReader.ReadToFollowing("DeviceID"))
                                             {
-                                                string devicesId =
-                                                    recordRdr.ReadString();
+                                                string deviceId =
+                                                    itemReader.ReadString();
 
-                                                if (recordRdr.ReadToFollowing("Connection"))
+                                                if (itemReader.ReadToFollowing("Connection"))
                                                 {
                                                     string deviceConnFromServer =
-                                                        recordRdr.ReadString();
+                                                        itemReader.ReadString();
 
-                                                    if (recordRdr.ReadToFollowing("DeviceType"))
+                                                    if (itemReader.ReadToFollowing("DeviceType"))
                                                     {
                                                         string deviceTypeFromServer =
-                                                            recordRdr.ReadString();
+                                                            itemReader.ReadString();
 
-                                                        if (recordRdr.ReadToFollowing("OptiEnabled"))
+                                                        if (itemReader.ReadToFollowing("OptiEnabled"))
                                                         {
-                                                            string optiEnablefromServer =
-                                                                recordRdr.ReadString();
+                                                            string optiEnabledFromServer =
+                                                                itemReader.ReadString();
 
-                                                            if (recordRdr.ReadToFollowing("RedirectionMode"))
+                                                            if (itemReader.ReadToFollowing("RedirectionMode"))
                                                             {
                                                                 string redirectionMode =
-                                                                    recordRdr.ReadString();
+                                                                    itemReader.ReadString();
 
-                                                                if (recordRdr.ReadToFollowing("DenyRule"))
+                                                                if (itemReader.ReadToFollowing("DenyRule"))
                                                                 {
                                                                     string denyRule =
-                                                                        recordRdr.ReadString();
+                                                                        itemReader.ReadString();
 
-                                                                    if (recordRdr.ReadToFollowing("VID"))
+                                                                    if (itemReader.ReadToFollowing("VID"))
                                                                     {
                                                                         string vid =
-                                                                            recordRdr.ReadString();
+                                                                            itemReader.ReadString();
 
-                                                                        if (recordRdr.ReadToFollowing("PID"))
+                                                                        if (itemReader.ReadToFollowing("PID"))
                                                                         {
                                                                             string pid =
-                                                                                recordRdr.ReadString();
+                                                                                itemReader.ReadString();
 
-                                                                            if (recordRdr.ReadToFollowing("Release"))
+                                                                            if (itemReader.ReadToFollowing("Release"))
                                                                             {
                                                                                 string release =
-                                                                                recordRdr.ReadString();
+                                                                                itemReader.ReadString();
 
                                                                                 UsbDevice device = new UsbDevice();
                                                                                 device.DisplayName = deviceName;
-                                                                                device.DeviceId = devicesId;
+                                                                                device.DeviceId = deviceId;
                                                                                 // The boolean fields are true only for the exact
                                                                                 // lowercase strings "generic" and "true". Any other
                                                                                 // text becomes false.
                                                                                 device.ConnectionStatus = UsbDevice.FromString(deviceConnFromServer);
                                                                                 device.GenericDevice = deviceTypeFromServer == "generic";
-                                                                                device.OptiVCEnabled = optiEnablefromServer == "true";
+                                                                                device.OptiVCEnabled = optiEnabledFromServer == "true";
                                                                                 device.GUsbMode = redirectionMode == "true";
                                                                                 device.DenyRule = denyRule == "true";
                                                                                 device.VID = vid;
                                                                                 device.PID = pid;
                                                                                 device.Release = release;
 
-                                                                                q.Enqueue(device);
+                                                                                devices.Enqueue(device);
                                                                             }
                                                                         }
                                                                     }
@@ -266,15 +266,15 @@ namespace Obrotro.RedirectionManager.Manager.Usb
                                                 }
                                             }
                                         }
-                                        xr.ReadEndElement();
-                                    } while (xr.ReadToFollowing("Item"));
+                                        reader.ReadEndElement();
+                                    } while (reader.ReadToFollowing("Item"));
                                 }
 
                                 // An empty reply gives an empty array, not null, so callers can
                                 // tell "no devices" apart from "inactive".
-                                DeviceListData = new UsbDevice[q.Count];
+                                DeviceListData = new UsbDevice[devices.Count];
                                 for (int i = 0; i < DeviceListData.Length; i++)
-                                    DeviceListData[i] = q.Dequeue();
+                                    DeviceListData[i] = devices.Dequeue();
 
                                 // Wakes the one ListDevices caller blocked in Monitor.Wait. Pulse
                                 // only reaches a thread already waiting, so a reply with no waiter
@@ -288,35 +288,35 @@ namespace Obrotro.RedirectionManager.Manager.Usb
                             // SettingsData itself is the monitor RetrieveSettings waits on.
                             lock (SettingsData)
                             {
-                                if (xr.ReadToFollowing("NewDevices"))
+                                if (reader.ReadToFollowing("NewDevices"))
                                 {
                                     // The ReadOnly flag is left unchanged when the attribute is
                                     // absent. When present, it is compared case-insensitively with
                                     // "true".
-                                    string ro = xr.GetAttribute("ReadOnly");
-                                    if (ro != null)
+                                    string readOnly = reader.GetAttribute("ReadOnly");
+                                    if (readOnly != null)
                                     {
                                         SettingsData.NewDevicesReadOnly =
-                                            ro.ToLower() == "true";
+                                            readOnly.ToLower() == "true";
                                     }
 
                                     SettingsData.NewDevices =
-                                        UsbSettings.FromString(xr.ReadString());
+                                        UsbSettings.FromString(reader.ReadString());
                                 }
 
                                 // ExistingDevices is searched after NewDevices, so the server must
                                 // send them in that order. If reversed, NewDevices is skipped.
-                                if (xr.ReadToFollowing("ExistingDevices"))
+                                if (reader.ReadToFollowing("ExistingDevices"))
                                 {
-                                    string ro = xr.GetAttribute("ReadOnly");
-                                    if (ro != null)
+                                    string readOnly = reader.GetAttribute("ReadOnly");
+                                    if (readOnly != null)
                                     {
                                         SettingsData.ExistingDevicesReadOnly =
-                                            ro.ToLower() == "true";
+                                            readOnly.ToLower() == "true";
                                     }
 
                                     SettingsData.ExistingDevices =
-                                        UsbSettings.FromString(xr.ReadString());
+                                        UsbSettings.FromString(reader.ReadString());
                                 }
 
                                 Monitor.Pulse(SettingsData);
@@ -327,13 +327,13 @@ namespace Obrotro.RedirectionManager.Manager.Usb
                     case "USBDeviceAttach":
                         // The server reports an attach or release failure by name and code. A
                         // message without ErrorCode shows nothing.
-                        if (xr.ReadToFollowing("DeviceName"))
+                        if (reader.ReadToFollowing("DeviceName"))
                         {
-                            string deviceName = xr.ReadString();
+                            string deviceName = reader.ReadString();
 
-                            if (xr.ReadToFollowing("ErrorCode"))
+                            if (reader.ReadToFollowing("ErrorCode"))
                             {
-                                string errorCode = xr.ReadString();
+                                string errorCode = reader.ReadString();
 
                                 ShowPopup(Parent,
                                     string.Format(
@@ -349,13 +349,13 @@ namespace Obrotro.RedirectionManager.Manager.Usb
                         }
                         break;
                     case "USBDeviceRelease":
-                        if (xr.ReadToFollowing("DeviceName"))
+                        if (reader.ReadToFollowing("DeviceName"))
                         {
-                            string deviceName = xr.ReadString();
+                            string deviceName = reader.ReadString();
 
-                            if (xr.ReadToFollowing("ErrorCode"))
+                            if (reader.ReadToFollowing("ErrorCode"))
                             {
-                                string errorCode = xr.ReadString();
+                                string errorCode = reader.ReadString();
 
                                 ShowPopup(Parent,
                                           string.Format(
@@ -373,7 +373,7 @@ namespace Obrotro.RedirectionManager.Manager.Usb
                 }
             }
             // Closing the stream is skipped if parsing throws, and the reader is never disposed.
-            ms.Close();
+            stream.Close();
         }
         #endregion // Overrides
 
@@ -478,11 +478,11 @@ namespace Obrotro.RedirectionManager.Manager.Usb
                 {
                     // Sorts the shared cached array in place, outside the lock. Devices are
                     // ordered by DisplayName, then by DeviceId, using culture-sensitive CompareTo.
-                    Array.Sort(returnVal, (udd1, udd2) =>
+                    Array.Sort(returnVal, (first, second) =>
                        {
-                           int result = udd1.DisplayName.CompareTo(udd2.DisplayName);
+                           int result = first.DisplayName.CompareTo(second.DisplayName);
                            if (result == 0)
-                               result = udd1.DeviceId.CompareTo(udd2.DeviceId);
+                               result = first.DeviceId.CompareTo(second.DeviceId);
                            return result;
                        });
                 }
@@ -684,26 +684,26 @@ namespace Obrotro.RedirectionManager.Manager.Usb
         }
         #endregion
 
-        public void RegisterUSBInsertNotification(IUsbInsertNotification iuin)
+        public void RegisterUSBInsertNotification(IUsbInsertNotification notification)
         {
             // Replaces any earlier notifier without disposing it. Passing null turns off
             // prompting.
-            this.uin = iuin;
-            if (this.uin != null)
-                this.uin.Initialize(SessionId, this);
+            this.insertNotification = notification;
+            if (this.insertNotification != null)
+                this.insertNotification.Initialize(SessionId, this);
         }
 
-        public IUsbInsertNotification usbInsertNotification { get{ return uin; } }
+        public IUsbInsertNotification usbInsertNotification { get{ return insertNotification; } }
 
         /// <summary>
         /// Disposes only the registered insertion notifier. The disposing flag is not used.
         /// </summary>
         protected void Dispose(bool disposing)
         {
-            if (this.uin != null)
+            if (this.insertNotification != null)
             {
-                this.uin.Dispose();
-                this.uin = null;
+                this.insertNotification.Dispose();
+                this.insertNotification = null;
             }
         }
 

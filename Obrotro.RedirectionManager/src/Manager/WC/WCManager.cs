@@ -45,21 +45,21 @@ namespace Obrotro.RedirectionManager.Manager.WC
         public void RegisterCallback(SettingsCallbackFunction code,
                                      IntPtr ptrNativeFunction)
         {
-            Type t = null;
+            Type type = null;
             switch (code)
             {
                 case SettingsCallbackFunction.Get:
-                    t = typeof(Delegate_for_RetrieveSettings);
+                    type = typeof(Delegate_for_RetrieveSettings);
                     break;
                 case SettingsCallbackFunction.Set:
-                    t = typeof(Delegate_for_StoreSettings);
+                    type = typeof(Delegate_for_StoreSettings);
                     break;
             }
 
 #pragma warning disable RECS0018
-            // If code is neither Get nor Set, t stays null and GetDelegateForFunctionPointer
+            // If code is neither Get nor Set, type stays null and GetDelegateForFunctionPointer
             // throws before any callback is stored.
-            RegisterCallback(code, Marshal.GetDelegateForFunctionPointer(ptrNativeFunction, t));
+            RegisterCallback(code, Marshal.GetDelegateForFunctionPointer(ptrNativeFunction, type));
 #pragma warning restore RECS0018
         }
 

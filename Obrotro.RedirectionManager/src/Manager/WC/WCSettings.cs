@@ -11,7 +11,6 @@ namespace Obrotro.RedirectionManager.Manager.WC
         private WCSettingsData _data;
 
         public WCSettings()
-            : base()
         {
             //provide dummy default values
             _data.ServerName += "default servername during construction";
